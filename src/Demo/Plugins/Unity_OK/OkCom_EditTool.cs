@@ -1,0 +1,43 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+public class OkCom_EditTool : MonoBehaviour {
+
+	// Use this for initialization
+	private void Start () {
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	// 命名为_filename
+	public IEnumerator my_ScreenShot( string _filename )
+	{
+		//去除掉UI
+		transform.Find("uiMain").gameObject.SetActive(false);
+		
+		Rect mRect = new Rect( 0 , 0 , Screen.width , Screen.height );
+		Texture2D texture = new Texture2D( (int)mRect.width, (int)mRect.height, TextureFormat.RGB24 , false );
+		
+		yield return new WaitForEndOfFrame();
+		texture.ReadPixels( mRect , 0 , 0 , false );
+		texture.Apply();
+		
+		byte[] b =  texture.EncodeToPNG();
+
+		//	FILE PATH
+		if( _filename.Trim() == "" )
+		 	_filename = DateTime.Now.ToString( "yyyyMMddHHmmssssssss" ) + ".png";
+		string nmae = sollavo_Tool.Get_DirPath( "ScreenImg/" ) + _filename;
+			
+		Debug.Log( string.Format( "截屏了一张图片: {0}", nmae ) );
+
+		Application.CaptureScreenshot( nmae, 10 );
+
+		transform.Find("uiMain").gameObject.SetActive(true);
+	}
+}
