@@ -155,7 +155,6 @@ public class OkScend_PlayTool : MonoBehaviour {
 		api.API_LoadingStart();
 		string xmlName=sollavo_Tool.Get_DirPath("XmlData/");
 		string url="file:///"+xmlName+loodFileName+".xml";
-		url="file:///D:\\JalsaraSVN\\WinCilent\\branchs\\Tool_Football\\X11\\Tool_Football\\bin\\Debug\\Tools\\xml_content.xml";
 		StartCoroutine(loodHtml(url));
 	}
 	IEnumerator loodHtml(string url){
@@ -184,40 +183,18 @@ public class OkScend_PlayTool : MonoBehaviour {
 		}
 	}
 	IEnumerator init () {
+		okPlan.Get(htmlInfo);
+		okScreen=okPlan.screens[OkScend_PlayToolV1.mySession_ScreenId];
 		//生成人
-		foreach(Ok_Obj.OBase.equipment equipment in okScreen._equipments){
-			GameObject playObj=(GameObject)Instantiate(Resources.Load("OKPrefab/OkPlayObj/OkRings",typeof(GameObject)));
-			playObj.name="OkPlay_"+equipment._equId;
-			playObj.transform.parent=transform;
-			playObj.transform.position=new Vector3(equipment._controlAddr[0]._x,0,equipment._controlAddr[0]._y);
-			playObj.transform.localEulerAngles=new Vector3(90,0,-equipment._rotation);
-			playObj.transform.localScale=new Vector3(0.3f,0.3f,0.3f);
-			playObj.GetComponent<OkPfb_Coordinates>().setXY(equipment._priority,equipment._code,0,equipment._name);//设置值输入
-
-		}
-		//生成球
-		foreach(Ok_Obj.OBase.player player in okScreen._players){
-			GameObject playObj=(GameObject)Instantiate(Resources.Load("OKPrefab/OkPlayObj/OkPlayBall",typeof(GameObject)));
-			playObj.name="OkPlay_"+player._playId;
-			playObj.transform.parent=transform;
-			playObj.transform.position=OkUtils_Edit.Get_pianyi(new Vector3(player._pos[0]._x,1,player._pos[0]._y));
-		}
+		foreach(Ok_Obj.OBase.equipment equipment in okPlan.screenEquipment[okScreen._screenId]) OkUtils_Plan.equipment_create(equipment,transform,myUI_mian.transform);
+		foreach(Ok_Obj.OBase.player player in okPlan.screenPlayers[okScreen._screenId]) OkUtils_Plan.player_create(player,api,transform,"");
 		//生成连线
-
-
-		foreach (Ok_Obj.OBase.line line in okScreen._lines){
-			//生成连线
-			string lineName=line._streamPath.IndexOf("_",0)>0?line._streamPath.Substring(0,line._streamPath.IndexOf("_",0)):line._streamPath;
-			string playName="";
-			if(OkScend_PlayTool.okScreen._streamPathName.ContainsKey(lineName)) playName="_"+OkScend_PlayTool.okScreen._streamPathName[lineName];
-			GameObject lineObj=(GameObject)Instantiate(Resources.Load("OKPrefab/OkLine/OkLine",typeof(GameObject)));
-			lineObj.transform.parent=transform;
-			lineObj.transform.Find("text_info").gameObject.SetActive(false);
-			lineObj.GetComponent<OkLine>().okLineVector=OkUtils_Edit.Get_pianyiVector(line._pos);
-			lineObj.name="OkLine"+line._streamPath;
-			lineObj.tag="Line";
-			lineObj.GetComponent<OkLine>().layerObj=int.Parse(line._controlLevel);
-		}
+		foreach (Ok_Obj.OBase.line line in okPlan.screenLines[okScreen._screenId]) OkUtils_Plan.line_create(line,transform);
+		foreach (Ok_Obj.OBase.text text in okPlan.screenTexts[okScreen._screenId]) OkUtils_Plan.text_create(text,transform);
+		OKPitchFloor=Instantiate(Resources.Load("OKPrefab/OKPitchFloor/OKPitchFloor") as GameObject,transform);
+		OKPitchFloor.name="OKPitchFloor";
+		OKPitchFloor.GetComponent<OkPfb_PitchFloor>().set_Texture(okScreen._pitchFloorId);
+		Instantiate(Resources.Load("OKPrefab/OKPitchMarks/OKPitchMarks") as GameObject,transform).GetComponent<OkPfb_PitchMarks>().set_Style(okScreen._pitchMarksId);
 
 		loadingTime=0;
 		__loodingEnd();

@@ -4,7 +4,7 @@ using System.Text;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Ok_Obj;
+using static Ok_Obj;
 using Vectrosity;
 
 public class OkScend_PlayToolV1 : MonoBehaviour
@@ -385,31 +385,30 @@ public class OkScend_PlayToolV1 : MonoBehaviour
     IEnumerator __init()
     {
 
-        Ok_Xml.fun_get_obj_plan(ref mySession_PlanObj, mySession_Xml);
-        foreach (Ok_Obj.OBase.equipment v in mySession_PlanObj.equipments)
+        mySession_PlanObj.Get(mySession_Xml);
+        mySession_ScreenObj = mySession_PlanObj.screens[mySession_ScreenId];
+        OkScend_PlayTool.okPlan = mySession_PlanObj;
+        OkScend_PlayTool.okScreen = mySession_ScreenObj;
+        OkScend_PlayTool.okPlayTime = 0;
+        foreach (Ok_Obj.OBase.equipment v in mySession_PlanObj.screenEquipment[mySession_ScreenObj._screenId])
         {
             yield return new WaitForEndOfFrame();
             OkUtils_Plan.equipment_create(v, transform, myUI_mian.transform);
         }
 
-        foreach (Ok_Obj.OBase.player v in mySession_PlanObj.players)
+        foreach (Ok_Obj.OBase.player v in mySession_PlanObj.screenPlayers[mySession_ScreenObj._screenId])
         {
             yield return new WaitForEndOfFrame();
             OkUtils_Plan.player_create(v, myApi, transform, "");
         }
 
-        foreach (Ok_Obj.OBase.text v in mySession_PlanObj.texts)
+        foreach (Ok_Obj.OBase.text v in mySession_PlanObj.screenTexts[mySession_ScreenObj._screenId])
         {
             yield return new WaitForEndOfFrame();
             OkUtils_Plan.text_create(v, transform.Find("uiOrth/ui_box_text"));
         }
 
-        foreach (Ok_Obj.OBase.line v in mySession_PlanObj.lines)
-        {
-            yield return new WaitForEndOfFrame();
-            OkUtils_Plan.line_create(v, myTool.my_AddObject.transform);
-        }
-        foreach (Ok_Obj.OBase.line v in mySession_PlanObj.shootLines)
+        foreach (Ok_Obj.OBase.line v in mySession_PlanObj.screenLines[mySession_ScreenObj._screenId])
         {
             yield return new WaitForEndOfFrame();
             OkUtils_Plan.line_create(v, myTool.my_AddObject.transform);
@@ -418,6 +417,23 @@ public class OkScend_PlayToolV1 : MonoBehaviour
         __loodingEnd();
         yield return new WaitForEndOfFrame();
         fun_ScendLoading();
+    }
+    void fun_ScendLoading()
+    {
+        myGo_OKPitchFloor = Instantiate(Resources.Load("OKPrefab/OKPitchFloor/OKPitchFloor") as GameObject, transform);
+        myGo_OKPitchFloor.name = "OKPitchFloor";
+        myGo_OKPitchFloor.GetComponent<OkPfb_PitchFloor>().set_Texture(mySession_ScreenObj._pitchFloorId);
+        Instantiate(Resources.Load("OKPrefab/OKPitchMarks/OKPitchMarks") as GameObject, transform).GetComponent<OkPfb_PitchMarks>().set_Style(mySession_ScreenObj._pitchMarksId);
+
+        myTxt_Title.text = mySession_PlanObj.session._sessionTitle;
+        myTxt_TitleItem.text = mySession_ScreenObj._screenTitle;
+
+        myCa_Action = myCa_main.GetComponent<obj_CamereX1>();
+        OkUtils_Camera.get_CameraTarget(mySession_ScreenObj, myCa_main, myCa_to);
+        myCa_Action.TargetRotationTo = myCa_to.transform.position;
+        myCa_Action.ReadyStatus = true;
+
+        myLoading_Status = OkScend_PlayTool.loodStatus = true;
     }
     void __loodingEnd()
     {
@@ -464,6 +480,7 @@ public class OkScend_PlayToolV1 : MonoBehaviour
         }
 
         if (!myLoading_Status) return;
+        OkScend_PlayTool.okPlayTime += Time.deltaTime;
         #region 移动线操作
         if (transform.Find("uiOrth/ui_box_pen").gameObject.active)
         {

@@ -4,6 +4,14 @@ using System;
 
 public class OkCom_EditTool : MonoBehaviour {
 
+	/// <summary>新增物件的容器</summary>
+	public GameObject my_AddObject;
+
+	void Awake () {
+		my_AddObject = new GameObject("my_AddObject");
+		my_AddObject.transform.SetParent(transform, false);
+	}
+
 	// Use this for initialization
 	private void Start () {
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Ok_Obj.OBase;
+using static Ok_Obj.OBase;
 
 public class OkPfb_Player : MonoBehaviour {
 

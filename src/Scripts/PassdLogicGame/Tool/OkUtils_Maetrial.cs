@@ -1,6 +1,6 @@
 using UnityEngine;
 using System .Collections .Generic ;
-using Ok_Obj.OBase;
+using static Ok_Obj;
 
 
 /// <summary>

@@ -41,7 +41,7 @@ public class OkUtils_Pfb : MonoBehaviour
     /// <param name="__my_pfb"></param>
     /// <param name="_mainTf"></param>
     /// <returns></returns>
-    private static GameObject __load_pfb(string __my_name, string __my_pfb, Transform _mainTf)
+    public static GameObject __load_pfb(string __my_name, string __my_pfb, Transform _mainTf)
     {
         Transform tf = _mainTf.Find(__my_name);
         if (tf == null)

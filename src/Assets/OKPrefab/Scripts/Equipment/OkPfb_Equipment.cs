@@ -1,5 +1,5 @@
 using UnityEngine;
-using Ok_Obj;
+using static Ok_Obj;
 public class OkPfb_Equipment : MonoBehaviour
 {
     //子物体的物体

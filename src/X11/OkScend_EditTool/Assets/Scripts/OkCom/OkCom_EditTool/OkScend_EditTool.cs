@@ -1,8 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
-using Ok_Enum;
-using Ok_Obj;
+using static Ok_Obj;
 using UnityEngine;
 using UnityEngine.UI;
 
