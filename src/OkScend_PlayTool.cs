@@ -195,6 +195,15 @@ public class OkScend_PlayTool : MonoBehaviour {
 		OKPitchFloor.name="OKPitchFloor";
 		OKPitchFloor.GetComponent<OkPfb_PitchFloor>().set_Texture(okScreen._pitchFloorId);
 		Instantiate(Resources.Load("OKPrefab/OKPitchMarks/OKPitchMarks") as GameObject,transform).GetComponent<OkPfb_PitchMarks>().set_Style(okScreen._pitchMarksId);
+		title.text=okPlan.session._sessionTitle;
+		itemtitle.text=okScreen._screenTitle;
+		txt_sessionInfo.text=okPlan.session._sessionOverallDescription;
+		txt_scendInfo.text=okScreen._screenComments;
+		OkUtils_Camera.get_CameraTarget(okScreen,plan_Camera,plan_Origin);
+		plan_Camera.GetComponent<obj_CamereX1>().TargetRotationTo=plan_Origin.transform.position;
+		plan_Camera.GetComponent<obj_CamereX1>().ReadyStatus=true;
+		okPlayTime=0;
+		loodStatus=true;
 
 		loadingTime=0;
 		__loodingEnd();
@@ -481,6 +490,7 @@ private void uiAuto(Transform mytf){
 			api.API_Break();
 		}
 		if(!loodStatus)return;//加载数据没完成不能点击
+		okPlayTime+=Time.deltaTime;
 		if(txt_box.activeSelf){//批注模式	
 
 			if(Input.GetMouseButtonDown(0)){

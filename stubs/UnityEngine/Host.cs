@@ -69,10 +69,7 @@ namespace UnityEngine
         {
             if (statics.Count == 0)
             {
-                IEnumerable<Type> scriptTypes = AppDomain.CurrentDomain.GetAssemblies()
-                    .Where(a => !a.IsDynamic && a != typeof(Host).Assembly && a.GetTypes().Any(t => typeof(MonoBehaviour).IsAssignableFrom(t)))
-                    .SelectMany(a => a.GetTypes())
-                    .Where(t => !t.IsGenericTypeDefinition && !typeof(MonoBehaviour).Assembly.Equals(t.Assembly));
+                IEnumerable<Type> scriptTypes = World.ScriptAssemblies().SelectMany(a => a.GetTypes()).Where(t => !t.IsGenericTypeDefinition);
                 foreach (Type t in scriptTypes)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (!f.IsLiteral && !f.IsInitOnly && !f.Name.Contains("<")) statics[f] = f.GetValue(null);

@@ -26,6 +26,14 @@ namespace UnityEngine
 
         internal static string AssetsDir { get { return Path.Combine(AppContext.BaseDirectory, "Assets"); } }
 
+        /// <summary>The project's scripts, compiled as Unity names them (Assembly-CSharp), loaded beside the program.</summary>
+        internal static Assembly[] ScriptAssemblies()
+        {
+            foreach (string dll in Directory.GetFiles(AppContext.BaseDirectory, "Assembly-CSharp*.dll"))
+                Assembly.Load(AssemblyName.GetAssemblyName(dll));
+            return AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetName().Name.StartsWith("Assembly-CSharp")).ToArray();
+        }
+
         internal static void Reset()
         {
             foreach (GameObject root in roots.ToList()) MarkDestroyed(root);
@@ -305,7 +313,7 @@ namespace UnityEngine
         static Type FindType(string name)
         {
             if (types.TryGetValue(name, out Type hit)) return hit;
-            Type found = AppDomain.CurrentDomain.GetAssemblies()
+            Type found = World.ScriptAssemblies().Concat(new[] { typeof(Layout).Assembly })
                 .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException ex) { return ex.Types.Where(t => t != null).ToArray(); } })
                 .FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
             if (found == null) throw new InvalidOperationException("layout: no component class named " + name);
