@@ -420,10 +420,7 @@ public class OkScend_PlayToolV1 : MonoBehaviour
     }
     void fun_ScendLoading()
     {
-        myGo_OKPitchFloor = Instantiate(Resources.Load("OKPrefab/OKPitchFloor/OKPitchFloor") as GameObject, transform);
-        myGo_OKPitchFloor.name = "OKPitchFloor";
-        myGo_OKPitchFloor.GetComponent<OkPfb_PitchFloor>().set_Texture(mySession_ScreenObj._pitchFloorId);
-        Instantiate(Resources.Load("OKPrefab/OKPitchMarks/OKPitchMarks") as GameObject, transform).GetComponent<OkPfb_PitchMarks>().set_Style(mySession_ScreenObj._pitchMarksId);
+        myGo_OKPitchFloor = OkUtils_Plan.pitch_create(mySession_ScreenObj, transform);
 
         myTxt_Title.text = mySession_PlanObj.session._sessionTitle;
         myTxt_TitleItem.text = mySession_ScreenObj._screenTitle;

@@ -12,7 +12,6 @@ public class OkUtils_Camera
     public static void get_CameraTarget(Ok_Obj.OBase.screen screen, GameObject camera, GameObject target)
     {
         int id = (int)System.Math.Round(__get_float(screen._cameraTarget, 7f));
-        if (id < 0 || id > 14) id = 7;
         Vector3 to = new Vector3(my_targetX[id % 5], 0f, my_targetZ[id / 5]);
         target.transform.position = to;
 

@@ -68,6 +68,17 @@ public class OkUtils_Plan
     }
     #endregion
 
+    #region 场地
+    public static GameObject pitch_create(Ok_Obj.OBase.screen v, Transform parent)
+    {
+        GameObject go = __create("OKPrefab/OKPitchFloor/OKPitchFloor", parent);
+        go.name = "OKPitchFloor";
+        go.GetComponent<OkPfb_PitchFloor>().set_Texture(v._pitchFloorId);
+        __create("OKPrefab/OKPitchMarks/OKPitchMarks", parent).GetComponent<OkPfb_PitchMarks>().set_Style(v._pitchMarksId);
+        return go;
+    }
+    #endregion
+
     static GameObject __create(string path, Transform parent)
     {
         GameObject go = GameObject.Instantiate(Resources.Load(path)) as GameObject;
