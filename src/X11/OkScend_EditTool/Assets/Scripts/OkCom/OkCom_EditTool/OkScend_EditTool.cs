@@ -109,11 +109,6 @@ public class OkScend_EditTool : MonoBehaviour
         myEve_CoAction(myUI_mian.transform.Find("ui_box_bottom/ui_bt_scaleMax"), __eve_ui_bt_caAction);
         myEve_CoAction(myUI_mian.transform.Find("ui_box_bottom/ui_bt_scaleMin"), __eve_ui_bt_caAction);
 
-        if (myTxt_Title.text.Trim() == "")
-            myTxt_Title.text = "未命名教案";
-        if (myTxt_TitleItem.text.Trim() == "")
-            myTxt_TitleItem.text = "未命名";
-
         myCa_to.SetActive(false);
         myApi.API_Init();
 
@@ -325,8 +320,6 @@ public class OkScend_EditTool : MonoBehaviour
         myApi.API_LoadingStart();
         string path = sollavo_Tool.Get_DirPath("XmlData/");
         string url = "file:///" + path + mySession_FileName + ".xml";
-        url = @"file:///D:\JalsaraSVN\WinCilent\branchs\Tool_Football\X11\Tool_Football\bin\Debug\Tools\xml_content.xml";
-        url = @"file:///E:\Debug\Tools\xml_content.xml";
         StartCoroutine(__loadHtml(url));
     }
 
@@ -368,65 +361,28 @@ public class OkScend_EditTool : MonoBehaviour
         float _progress = 0;
         #region === 数据解析
 
-        XmlDocument xmld = new XmlDocument();
-        xmld.LoadXml(mySession_Xml);
-
         #region==var
-        OkScend_Xml myXml = new OkScend_Xml(xmld);
-
-        Plan myPlanObj = myXml.myXml_Plan;
-        Session mySessionObj = myXml.get_SessionObj();
-        List<OBase.item> myItemObjs = myXml.get_ItemObjs();
-        List<OBase.equipment> myEquipmentObjs = myXml.get_EquipmentObjs();
-        List<OBase.player> myPlayerObjs = myXml.get_PlayerObjs();
-        List<OBase.actor> myActorObjs = myXml.get_ActorObjs();
-        List<OBase.teamColor> myTeamColorObjs = myXml.get_ColorObjs();
-        List<OBase.screen> myScreenObjs = myXml.get_ScreenObjs();
-        List<OBase.textBox> myTextBoxObjs = myXml.get_TextBoxObjs();
-        List<OBase.text> myTextObjs = myXml.get_TextObjs();
-        List<OBase.lineAssis> myLineAssiObjs = myXml.get_LineAssisObjs();
-        List<OBase.line> myLineObjs = myXml.get_LineObjs();
-        OBase.screen mySession_ScreenObj = mySessionObj._screenObjs[mySession_ScreenId - 1];
-        this.mySession_ScreenObj = mySession_ScreenObj;
+        mySession_PlanObj.Get(mySession_Xml);
+        this.mySession_ScreenObj = mySession_PlanObj.screens[mySession_ScreenId - 1];
+        OkScend_PlayTool.okPlan = mySession_PlanObj;
+        OkScend_PlayTool.okScreen = mySession_ScreenObj;
+        List<OBase.equipment> myEquipmentObjs = mySession_PlanObj.screenEquipment[mySession_ScreenObj._screenId];
+        List<OBase.player> myPlayerObjs = mySession_PlanObj.screenPlayers[mySession_ScreenObj._screenId];
+        List<OBase.text> myTextObjs = mySession_PlanObj.screenTexts[mySession_ScreenObj._screenId];
+        List<OBase.line> myLineObjs = mySession_PlanObj.screenLines[mySession_ScreenObj._screenId];
 
         #endregion
-
-
-        myCallBack.cbOn_playerlist_Add(myPlayerObjs);
-        myCallBack.cbOn_playerVar_Get(myActorObjs, myTeamColorObjs);
         #endregion
         #region === 场地加载
         //加载场地
-        UITool_LoadResource loadBackGround = new UITool_LoadResource(OkUtils_Var.myLoadResource_Path_Background + mySession_ScreenObj._pitchFloorId);
-        yield return StartCoroutine(loadBackGround.Load(_progress, 40));
-        myGo_OKPitchFloor = loadBackGround.ResourceGameObj;
+        myGo_OKPitchFloor = OkUtils_Plan.pitch_create(mySession_ScreenObj, transform);
         myGo_OKPitchFloor.transform.parent = this.transform.parent;
-        OkUtils_Effect.fun_DontDestroyObj(myGo_OKPitchFloor);
         #endregion
         #region === 设备加载
         _progress = 40;
         for (int i = 0; i <= myEquipmentObjs.Count - 1; i++)
         {
-            UITool_LoadResource loadEquipment = new UITool_LoadResource(OkUtils_Var.myLoadResource_Path_Equipment + myEquipmentObjs[i]._equipmentResourceID);
-            yield return StartCoroutine(loadEquipment.Load(_progress));
-            GameObject goEquip = loadEquipment.ResourceGameObj;
-            myCallBack.cbOn_playeObj_Init(goEquip, OkUtils_Var.myTag_Equip);    //设备命名
-            if (myEquipmentObjs[i]._equipmentClass == "0" ||myEquipmentObjs[i]._equipmentClass=="3" ||myEquipmentObjs[i]._equipmentClass=="2")
-            {
-                goEquip.AddComponent<Eve_TriggerAdd_Equipment>();       //点击事件 item
-                Eve_TriggerAdd_Equipment goScript1 = goEquip.GetComponent<Eve_TriggerAdd_Equipment>();      //设备部分 位置
-                goScript1.set_Position(new Vector3(myEquipmentObjs[i]._equipmentPosition_x * OkUtils_Var.POS_SCALE,
-                    myEquipmentObjs[i]._equipmentPosition_y * OkUtils_Var.POS_SCALE, 0),
-                myEquipmentObjs[i]);
-            }
-            else if (myEquipmentObjs[i]._equipmentClass == "1")
-            {
-                goEquip.AddComponent<Eve_TriggerAdd_EquipLabel>();       //点击事件 item
-                Eve_TriggerAdd_EquipLabel goScript2 = goEquip.GetComponent<Eve_TriggerAdd_EquipLabel>();
-                goScript2.set_Position(new Vector3(myEquipmentObjs[i]._equipmentPosition_x * OkUtils_Var.POS_SCALE,
-                                       myEquipmentObjs[i]._equipmentPosition_y * OkUtils_Var.POS_SCALE, 0), myEquipmentObjs[i]); 
-            }
-
+            OkUtils_Plan.equipment_create(myEquipmentObjs[i], transform, myUI_mian.transform);
 
             _progress += (10 / myEquipmentObjs.Count);
             yield return new WaitForEndOfFrame();
@@ -437,15 +393,7 @@ public class OkScend_EditTool : MonoBehaviour
         _progress = 50;
         for (int i1 = 0; i1 <= myPlayerObjs.Count - 1; i1++)
         {
-
-            UITool_LoadResource load = new UITool_LoadResource(OkUtils_Var.myLoadResource_Path_Player);
-            yield return StartCoroutine(load.Load(_progress));
-            GameObject go = load.ResourceGameObj;
-            myCallBack.cbOn_playeObj_Init(go, OkUtils_Var.myTag_Player);
-            go.AddComponent<Eve_TriggerAdd_Player>();
-            Eve_TriggerAdd_Player goScript = go.GetComponent<Eve_TriggerAdd_Player>();
-            goScript.loadingPlayerObject(myPlayerObjs[i1], myPlayerObjs[i1]._Team, myCallBack);
-            goScript.myEntityObj = myPlayerObjs[i1];
+            OkUtils_Plan.player_create(myPlayerObjs[i1], myApi, transform, "");
             _progress += 15 / myPlayerObjs.Count;
             yield return new WaitForEndOfFrame();
         }
@@ -453,91 +401,32 @@ public class OkScend_EditTool : MonoBehaviour
         #region === UI加载
         _progress = 65;
 
-        myTxt_Title.text = mySessionObj._sessionTitle;                // x1.8
-        myTxt_TitleItem.text = mySessionObj._screenObjs[0]._screenTitle;   //x1.4
+        myTxt_Title.text = mySession_PlanObj.session._sessionTitle;                // x1.8
+        myTxt_TitleItem.text = mySession_ScreenObj._screenTitle;   //x1.4
+        if (myTxt_Title.text.Trim() == "")
+            myTxt_Title.text = "未命名教案";
+        if (myTxt_TitleItem.text.Trim() == "")
+            myTxt_TitleItem.text = "未命名";
+        myUI_mian.transform.Find("ui_box_hide/ui_txt_sessionInfo").GetComponent<Text>().text = mySession_PlanObj.session._sessionOverallDescription;
+        myUI_mian.transform.Find("ui_box_hide/ui_txt_screenInfo").GetComponent<Text>().text = mySession_ScreenObj._screenComments;
 
         yield return new WaitForEndOfFrame();
 
-        #endregion
-        #region === 海报机组
-        UITool_LoadResource load_1 = new UITool_LoadResource(OkUtils_Var.myLoadResource_Path_ScreenArtList);
-        yield return StartCoroutine(load_1.Load(_progress));
-        GameObject go_Screen_container = load_1.ResourceGameObj;
-        OkUtils_Effect.fun_DontDestroyObj(go_Screen_container);
-        go_Screen_container.AddComponent<OkCom_ResourceList>();
-        OkCom_ResourceList container_script = go_Screen_container.GetComponent<OkCom_ResourceList>();
-        foreach (OBase.screen _one in myScreenObjs)
-        {
-            container_script.set_ResourceItem(myXml.get_SessionObj()._path + OkUtils_Var.myLoadResource_Path_ScreenArt + _one._screenBackgroundAdvertising, _one._id.ToString(), true);
-        }
-        _progress += 20;
-        yield return new WaitForEndOfFrame();
-        #endregion
-        #region === art背景动画加载
-        UITool_LoadResource load_2 = new UITool_LoadResource(OkUtils_Var.myLoadResource_Path_ScreenEffect);
-        yield return StartCoroutine(load_2.Load(_progress));
-
-        GameObject go_Screen_behind = load_2.ResourceGameObj;
-
-        #region 
-        //预设播放器.................
-        OkUtils_Effect.fun_DontDestroyObj(go_Screen_behind);
-        go_Screen_behind.GetComponent<OkCom_EffectFollow>().set_targt(myCa_main.transform);
-        go_Screen_behind.SetActive(true);
-
-        GameObject go_Screen_stokeoutFront = GameObject.Instantiate(load_2.ResourceGameObj) as GameObject;
-        OkUtils_Effect.fun_DontDestroyObj(go_Screen_stokeoutFront);
-        go_Screen_stokeoutFront.GetComponent<OkCom_EffectFollow>().set_targt(myCa_main.transform);
-        go_Screen_stokeoutFront.SetActive(true);
-
-        GameObject go_Screen = GameObject.Instantiate(load_2.ResourceGameObj) as GameObject;
-        OkUtils_Effect.fun_DontDestroyObj(go_Screen);
-        go_Screen.GetComponent<OkCom_EffectFollow>().set_targt(myCa_main.transform);
-        go_Screen.SetActive(true);
-
-        GameObject go_Screen_stokeoutBehind = GameObject.Instantiate(load_2.ResourceGameObj) as GameObject;
-        OkUtils_Effect.fun_DontDestroyObj(go_Screen_stokeoutBehind);
-        go_Screen_stokeoutBehind.GetComponent<OkCom_EffectFollow>().set_targt(myCa_main.transform);
-        go_Screen_stokeoutBehind.SetActive(true);
-
-
-        myApi.API_SetPlayID(myCa_main, go_Screen_behind, go_Screen_stokeoutFront, go_Screen, go_Screen_stokeoutBehind, OkUtils_Lib.get_Btn_Ref(myUI_mian.transform));
-
-        if (mySession_ScreenObj._artWorkObjs.Count > 0)
-            myApi.API_ShowInfo(OkUtils_Var.myResource_Serve
-                + mySessionObj._path
-                + OkUtils_Var.myLoadResource_Path_ScreenArt
-                + mySession_ScreenObj._artWorkObjs[0]._artWorkFullPath);
-        #endregion
-
-
-
-        _progress += 5;
-        yield return new WaitForEndOfFrame();
         #endregion
         yield return new WaitForEndOfFrame();
         #region === 预加载 完成
         __loodingEnd();
-        myCallBack.cb_drawLine(myLineObjs, myLineAssiObjs, myTextObjs);
+        foreach (OBase.line _line in myLineObjs)
+            OkUtils_Plan.line_create(_line, myTool.my_AddObject.transform);
+        foreach (OBase.text _text in myTextObjs)
+            OkUtils_Plan.text_create(_text, transform);
+        myCa_Action = myCa_main.GetComponent<obj_CamereX1>();
+        OkUtils_Camera.get_CameraTarget(mySession_ScreenObj, myCa_main, myCa_to);
+        myCa_Action.TargetRotationTo = myCa_to.transform.position;
+        myCa_Action.ReadyStatus = true;
         myLoading_Status = true;
 
         #endregion
-
-        #region ==other
-
-
-        #region== 镜头协程 start
-        myCa_main.SetActive(false);
-
-        myApi.API_SetCoursePlayer(mySessionObj, 0, mySession_FileName);
-
-        ((GameObject)GameObject.Find("playBar")).SetActive(false);
-
-
-        #endregion
-
-        #endregion
-
 
     }
     void __loodingEnd()
@@ -691,9 +580,9 @@ public class OkScend_EditTool : MonoBehaviour
 
     void __edit_update()
     {
-        mySession_ScreenObj._cameraTiltAngle = (myCa_main.transform.rotation.x * 360f).ToString("f2");
+        mySession_ScreenObj._cameraTiltAngle = myCa_main.transform.eulerAngles.x.ToString("f2");
         
-        mySession_ScreenObj._cameraPanAngle = (myCa_main.transform.rotation.y *360).ToString("f2");
+        mySession_ScreenObj._cameraPanAngle = myCa_main.transform.eulerAngles.y.ToString("f2");
     }
     #endregion
 
