@@ -191,10 +191,7 @@ public class OkScend_PlayTool : MonoBehaviour {
 		//生成连线
 		foreach (Ok_Obj.OBase.line line in okPlan.screenLines[okScreen._screenId]) OkUtils_Plan.line_create(line,transform);
 		foreach (Ok_Obj.OBase.text text in okPlan.screenTexts[okScreen._screenId]) OkUtils_Plan.text_create(text,transform);
-		OKPitchFloor=Instantiate(Resources.Load("OKPrefab/OKPitchFloor/OKPitchFloor") as GameObject,transform);
-		OKPitchFloor.name="OKPitchFloor";
-		OKPitchFloor.GetComponent<OkPfb_PitchFloor>().set_Texture(okScreen._pitchFloorId);
-		Instantiate(Resources.Load("OKPrefab/OKPitchMarks/OKPitchMarks") as GameObject,transform).GetComponent<OkPfb_PitchMarks>().set_Style(okScreen._pitchMarksId);
+		OKPitchFloor=OkUtils_Plan.pitch_create(okScreen,transform);
 		title.text=okPlan.session._sessionTitle;
 		itemtitle.text=okScreen._screenTitle;
 		txt_sessionInfo.text=okPlan.session._sessionOverallDescription;

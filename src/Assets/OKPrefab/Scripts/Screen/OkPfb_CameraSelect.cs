@@ -45,6 +45,8 @@ public class OkPfb_CameraSelect : MonoBehaviour {
     {
         float f_num = float.Parse(num);
         string _str = "c"+ f_num.ToString("f0");
+        if (camera_select_box == null)
+            camera_select_box = transform.Find("camera_select_box").gameObject;
         for (int i = 0; i <= 14; i++)
         {
             if (_str == "c" + i.ToString())
