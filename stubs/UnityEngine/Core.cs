@@ -413,7 +413,8 @@ namespace UnityEngine
             {
                 MethodBase m = f.GetMethod();
                 if (m == null || m.DeclaringType == null) continue;
-                if (m.DeclaringType.Assembly == typeof(Debug).Assembly || m.DeclaringType.Namespace == "System.Reflection") break;
+                if (m.DeclaringType.Namespace == "System.Reflection") break;
+                if (m.DeclaringType.Assembly == typeof(Debug).Assembly) continue;
                 s += m.DeclaringType.Name + ":" + m.Name + "()\n";
             }
             return s == "" ? "UnityEngine.Debug:Log(Object)\n" : s;
