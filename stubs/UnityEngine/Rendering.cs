@@ -291,13 +291,6 @@ namespace UnityEngine
             _textureScales[name] = value;
         }
 
-        /// <summary>The tiling of a texture property; (1, 1) when never set.</summary>
-        public Vector2 GetTextureScale(string name)
-        {
-            Vector2 s;
-            return _textureScales.TryGetValue(name, out s) ? s : new Vector2(1f, 1f);
-        }
-
         /// <summary>Instantiate: the copy gets its own property tables.</summary>
         protected internal override Object Clone()
         {
