@@ -9,7 +9,7 @@ static class Program
     static bool quit;
     const string Help = "commands: send <object> <method> [arg] | press|release|click <path> | keydown|keyup <key> | "
         + "mouse down|up <button> | mouse move <x> <y> | mouse at <path> | scroll <amount> | "
-        + "touch <phase> <x> <y> <dx> <dy> [...] | platform desktop|android | frames <n> | print [path] | quit";
+        + "touch <phase> <x> <y> <dx> <dy> [...] | platform desktop|android | type <path> <text> | frames <n> | print [path] | quit";
 
     static int Main(string[] args)
     {
@@ -21,12 +21,14 @@ static class Program
         string[] scenes = new string[args.Length - 1];
         Array.Copy(args, 1, scenes, 0, scenes.Length);
         Host.Start(args[0], scenes);
-        Host.RunFrames(1);
+        bool started = false;
         string line;
         while (!quit && !Host.QuitRequested && (line = Console.ReadLine()) != null)
         {
             string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 0) continue;
+            // scene 0's first frame runs before the first command, unless that command sets the platform
+            if (!started && w[0] != "platform") { Host.RunFrames(1); started = true; }
             try { Run(w, line.Trim()); }
             catch (Exception e) { Console.WriteLine("error: " + e.Message); }
         }
@@ -64,6 +66,10 @@ static class Program
                 Host.Touches(touches);
                 break;
             case "platform": Host.Platform = w[1] == "android" ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer; break;
+            case "type":
+                string text = line.Substring(line.IndexOf(w[1], 4) + w[1].Length);
+                Host.Object(w[1]).GetComponent<UnityEngine.UI.InputField>().text = text.Length > 0 ? text.Substring(1) : "";
+                break;
             case "frames": Host.RunFrames(int.Parse(w[1])); break;
             case "print": Console.Write(Host.Print(w.Length > 1 ? w[1] : null)); break;
             case "quit": quit = true; break;
