@@ -32,6 +32,7 @@ static class Program
             try { Run(w, line.Trim()); }
             catch (Exception e) { Console.WriteLine("error: " + e.Message); }
         }
+        if (!started) Host.RunFrames(1);
         Console.WriteLine(Host.QuitRequested ? "the program quit" : "bye");
         return 0;
     }
