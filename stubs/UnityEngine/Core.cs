@@ -229,6 +229,30 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
+        /// <summary>Instantiate's copy of a script, as Unity makes it: a new object whose fields start as its class sets
+        /// them, then the fields that Unity serializes (public, of a type it stores) copied from the original.</summary>
+        protected internal override Object Clone()
+        {
+            MonoBehaviour copy = (MonoBehaviour)Activator.CreateInstance(GetType(), true);
+            copy.enabled = enabled;
+            for (Type t = GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsNotSerialized || !Stored(f.FieldType)) continue;
+                    object value = f.GetValue(this);
+                    if (value is Array a) value = a.Clone();
+                    else if (value != null && f.FieldType.IsGenericType) value = Activator.CreateInstance(f.FieldType, value);
+                    f.SetValue(copy, value);
+                }
+            return copy;
+        }
+        static bool Stored(Type t)
+        {
+            if (t.IsArray) return Stored(t.GetElementType());
+            if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Stored(t.GetGenericArguments()[0]);
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsSerializable || (t.IsValueType && t.Namespace == "UnityEngine");
+        }
+
         /// <summary>Runs the routine up to its first yield now, then on from frame to frame.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -378,7 +402,8 @@ namespace UnityEngine
             if (handlers == null) return;
             foreach (LogCallback h in handlers.GetInvocationList())
             {
-                try { h(message, stack, type); } catch { }
+                try { h(message, stack, type); }
+                catch (Exception e) { Host.WriteLog(LogType.Exception, e.GetType().Name + ": " + e.Message); }
             }
         }
     }
@@ -391,13 +416,14 @@ namespace UnityEngine
         public static void LogError(object message) { Write(message, LogType.Error, null); }
         public static void LogException(Exception e) { Write(e.GetType().Name + ": " + e.Message, LogType.Exception, e.StackTrace); }
 
-        /// <summary>Prints the line and raises Application.logMessageReceived; a handler that logs is not re-entered.</summary>
+        /// <summary>Prints the line and raises Application.logMessageReceived; a handler that logs is not re-entered, one that throws is printed.</summary>
         static void Write(object message, LogType type, string stack)
         {
             string text = message == null ? "Null" : message.ToString();
             Host.WriteLog(type, text);
             if (inHandler) return;
-            if (string.IsNullOrEmpty(stack)) stack = Stack();
+            if (!Host.StackTraces) stack = "";
+            else if (string.IsNullOrEmpty(stack)) stack = Stack();
             else stack = stack.Replace("\r", "") + "\n";
             inHandler = true;
             try { Application.RaiseLog(text, stack, type); }

@@ -28,6 +28,8 @@ namespace UnityEngine
         public static readonly List<string> Log = new List<string>();
         /// <summary>Every call that the phone's activity received: "method arg".</summary>
         public static readonly List<string> AndroidCalls = new List<string>();
+        /// <summary>Off: a build that logs without stack traces (Player Settings, Stack Trace: None).</summary>
+        public static bool StackTraces { get; set; } = true;
         /// <summary>Where log lines and the activity's calls are printed.</summary>
         public static Action<string> Output = Console.WriteLine;
 
@@ -45,6 +47,7 @@ namespace UnityEngine
             Log.Clear();
             AndroidCalls.Clear();
             QuitRequested = false;
+            StackTraces = true;
             Application.platform = RuntimePlatform.LinuxPlayer;
             Application.dataPath = Path.GetFullPath(dataPath).TrimEnd('/');
             Application.persistentDataPath = Application.dataPath + "/StreamingAssets";

@@ -10,7 +10,7 @@ using System.Xml;
 namespace UnityEngine
 {
     /// <summary>Loads a URL. "file://" URLs are read at once from the local disk; others fail (no network).</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         private readonly string _path;
         private byte[] _bytes;
@@ -69,6 +69,12 @@ namespace UnityEngine
                 if (_bytes == null) return "";
                 return new UTF8Encoding(false).GetString(_bytes).TrimStart('\uFEFF');
             }
+        }
+
+        /// <summary>Frees the download: its content is gone.</summary>
+        public void Dispose()
+        {
+            _bytes = null;
         }
 
         /// <summary>The asset bundle in the file, or null when it is not one (or could not be read).</summary>

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop and scene management: the scene's objects, the frame
-// (Start, FixedUpdate, Update, coroutines, LateUpdate, end of frame, Destroy, LoadLevel),
+// (Start, FixedUpdate, Update, coroutines, LateUpdate, end of frame, Destroy and OnDestroy, LoadLevel),
 // Instantiate's deep copy, and the XML layouts that stand in for scenes, prefabs and asset bundles.
 using System;
 using System.Collections;
@@ -179,6 +179,7 @@ namespace UnityEngine
             }
             else if (o is Component c)
             {
+                if (c is MonoBehaviour && c.awoken) Message(c, "OnDestroy");
                 c.go.components.Remove(c);
                 c.destroyed = true;
             }
@@ -188,6 +189,7 @@ namespace UnityEngine
         {
             foreach (GameObject g in Walk(go, false).ToList())
             {
+                foreach (Component c in g.components.ToList()) if (c is MonoBehaviour && c.awoken && !c.destroyed) Message(c, "OnDestroy");
                 g.destroyed = true;
                 foreach (Component c in g.components) c.destroyed = true;
             }
