@@ -77,6 +77,22 @@ public class ApiBridgeTests
     }
 
     [Fact]
+    public void AfterAReload_OnlyTheNewSceneLogs_AlsoInABuildWithoutStackTraces()
+    {
+        string dir = Phone("OkScend_PlayToolV1", "OkScend_PlayAnimation");
+        Host.Send("OkScend_PlayTool", "API_LoodXml", "u3d_data");    // the scene and its OkScend_API load again
+        Host.RunFrames(30);
+        Host.StackTraces = false;
+        Host.Send("OkScend_PlayTool", "API_LoodXml", "");
+
+        Assert.DoesNotContain(Host.Log, l => l.Contains("Exception"));
+        string log = File.ReadAllText(Path.Combine(dir, "StreamingAssets", "Log", DateTime.Now.ToString("yyyy_MM_dd") + ".log"));
+        Assert.Single(Regex.Matches(log, "message => API_LoadingEnd\r\n"));
+        Assert.Contains("message => API_Error:01:XML文件名不能为空\r\n      stacktrace => \r\n", log);
+        Assert.Contains("unity_error 01:XML文件名不能为空", Host.AndroidCalls);
+    }
+
+    [Fact]
     public void OnTheDesktop_EscapeQuits_AndTheActivityHearsNothing()
     {
         Run.Start("OkScend_PlayToolV1");

@@ -87,24 +87,32 @@ public class PartsTests
         Host.RunFrames(1);                       // the finger rests: update only
         Host.Touches(new Touch { fingerId = 0, position = new Vector2(150, 75), phase = TouchPhase.Ended });
         Host.RunFrames(1);
-        Host.Touches(new Touch { fingerId = 0, position = new Vector2(90, 100), phase = TouchPhase.Moved },
-                     new Touch { fingerId = 1, position = new Vector2(210, 100), phase = TouchPhase.Moved });
-        Host.RunFrames(1);                       // first pinch: the distance 120 against the 0 it starts from
+        Host.Touches(new Touch { fingerId = 0, position = new Vector2(90, 100), phase = TouchPhase.Began },
+                     new Touch { fingerId = 1, position = new Vector2(210, 100), phase = TouchPhase.Began });
+        Host.RunFrames(1);                       // a pinch begins 120 apart: no scale yet
         Host.Touches(new Touch { fingerId = 0, position = new Vector2(80, 100), phase = TouchPhase.Moved },
                      new Touch { fingerId = 1, position = new Vector2(220, 100), phase = TouchPhase.Moved });
         Host.RunFrames(1);                       // 140 - 120
         Host.Touches(new Touch { fingerId = 0, position = new Vector2(80, 100), phase = TouchPhase.Moved },
                      new Touch { fingerId = 1, position = new Vector2(220, 100), phase = TouchPhase.Stationary });
         Host.RunFrames(1);                       // only one of the two moved: no scale
+        Host.Touches(new Touch { fingerId = 2, position = new Vector2(100, 100), phase = TouchPhase.Began },
+                     new Touch { fingerId = 3, position = new Vector2(160, 100), phase = TouchPhase.Began });
+        Host.RunFrames(1);                       // a new pinch 60 apart
+        Host.Touches(new Touch { fingerId = 2, position = new Vector2(95, 100), phase = TouchPhase.Moved },
+                     new Touch { fingerId = 3, position = new Vector2(165, 100), phase = TouchPhase.Moved });
+        Host.RunFrames(1);                       // 70 - 60, not against the last pinch's 140
 
         Assert.Equal(new[] {
             "begin", "update",
             "move 1,-0.5", "update",
             "update",
             "end", "update",
-            "scale 2.4", "update",
+            "update",
             "scale 0.4", "update",
-            "update" }, calls);
+            "update",
+            "update",
+            "scale 0.2", "update" }, calls);
     }
 
     // ---------------- B4 obj_Camere ----------------
@@ -282,11 +290,11 @@ public class PartsTests
         Assert.Equal(Screen.width, (png[16] << 24) | (png[17] << 16) | (png[18] << 8) | png[19]);
         Assert.Equal(Screen.height, (png[20] << 24) | (png[21] << 16) | (png[22] << 8) | png[23]);
 
-        tool.StartCoroutine(tool.my_ScreenShot("  "));     // a blank name: the time, "yyyyMMddHHmmssssssss" (a run of s is the seconds once)
+        tool.StartCoroutine(tool.my_ScreenShot("  "));     // a blank name: the time to the microsecond, "yyyyMMddHHmmssffffff"
         Host.RunFrames(1);
         string[] timed = Directory.GetFiles(shots).Select(Path.GetFileName).Where(f => f != "a.png").ToArray();
         Assert.Single(timed);
-        Assert.Matches(@"^\d{14}\.png$", timed[0]);
+        Assert.Matches(@"^\d{20}\.png$", timed[0]);
         DateTime taken = DateTime.ParseExact(timed[0].Substring(0, 14), "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
         Assert.True(Math.Abs((DateTime.Now - taken).TotalMinutes) < 1);
         Assert.True(ui.activeSelf);

@@ -11,13 +11,18 @@ public class OkScend_API : MonoBehaviour
         Application.logMessageReceived+=OnLog;
     }
 
+    void OnDestroy ()
+    {
+        Application.logMessageReceived-=OnLog;
+    }
+
     void OnLog(string message, string stacktrace, LogType _type)
     {
         string _str=System.DateTime.Now.ToString("HH:mm:ss")+":";
         _str+=_type.ToString();
         _str+="\r\n      transform => "+transform.name;
         _str+="\r\n      message => "+message;
-        _str+="\r\n      stacktrace => "+stacktrace.Substring(0, stacktrace.Length-1).Replace("\n", "\n                 => ");
+        _str+="\r\n      stacktrace => "+stacktrace.Substring(0, Math.Max(stacktrace.Length-1, 0)).Replace("\n", "\n                 => ");
         _str+="\r\n---------------------------------------------------";
         
         sollavo_Tool.File_Log(_str);
@@ -79,8 +84,6 @@ public class OkScend_API : MonoBehaviour
 
     public void API_LoodScend(string _id)
     {
-        OkScend_PlayToolV1.myLoading_Status=false;
-        
         try
         {
             OkScend_PlayToolV1.mySession_ScreenId = System.Convert.ToInt32 (_id);
@@ -88,8 +91,10 @@ public class OkScend_API : MonoBehaviour
         catch
         {
             API_Error ("04:参数类型错误");
+            return;
         }
 
+        OkScend_PlayToolV1.myLoading_Status=false;
         Application.LoadLevel (0);
     }
 

@@ -39,12 +39,13 @@ public class OkCom_EditTool : MonoBehaviour {
 
 		//	FILE PATH
 		if( _filename.Trim() == "" )
-		 	_filename = DateTime.Now.ToString( "yyyyMMddHHmmssssssss" ) + ".png";
+		 	_filename = DateTime.Now.ToString( "yyyyMMddHHmmssffffff" ) + ".png";
 		string nmae = sollavo_Tool.Get_DirPath( "ScreenImg/" ) + _filename;
 			
 		Debug.Log( string.Format( "截屏了一张图片: {0}", nmae ) );
 
-		Application.CaptureScreenshot( nmae, 10 );
+		System.IO.File.WriteAllBytes( nmae, b );
+		Destroy( texture );
 
 		transform.Find("uiMain").gameObject.SetActive(true);
 	}
