@@ -153,7 +153,7 @@ public class Ok_Obj
 
             nodeRoot.AppendChild(nodeSession);
             doc.AppendChild(nodeRoot);
-            doc.Save(@"D:\JalsaraSVN\WinCilent\branchs\Tool_Football\X11\Tool_Football\bin\Debug\Session\_20160804163625\xml_content.xml");
+            doc.Save(sollavo_Tool.Get_DirPath("Session/_" + DateTime.Now.ToString("yyyyMMddHHmmss") + "/") + "xml_content.xml");
             return true;
         }
         System.Xml.XmlNode __get_xmlNode(string xmlInfo, System.Xml.XmlDocument xmlMainDocument)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -6,9 +7,11 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The editor (OkScend_EditTool) as its build runs it: scene 0, file u3d_data, screen 2 (_screenId 12 of tests/Data/u3d_data.xml).</summary>
-public class EditToolTests
+public class EditToolTests : IDisposable
 {
     const string UI = "OkScend_EditTool/uiMain/";
+
+    public void Dispose() { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
 
     static string Load(string dataFile = null)
     {
@@ -172,16 +175,19 @@ public class EditToolTests
         Assert.Equal(nearer, Vector3.Distance(Camera().position, Target()), 2);
     }
 
-    [Fact]
-    public void E8_Save_WritesTheCameraTurnThatReaimingReproduces()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void E8_Save_WritesTheCameraTurnThatReaimingReproduces(bool commaLocale)
     {
         Load();
+        if (commaLocale) CultureInfo.CurrentCulture = Run.Comma();   // the plan's numbers stay dot decimals
         Hold("ui_bt_rotationXL", 6);
         Hold("ui_bt_rotationYU", 4);
         Vector3 turn = Camera().eulerAngles;
         Host.Send("OkScend_EditTool", "myFun_Save", null);
-        Assert.Equal(turn.x, float.Parse(OkScend_PlayTool.okScreen._cameraTiltAngle), 1);
-        Assert.Equal(turn.y, float.Parse(OkScend_PlayTool.okScreen._cameraPanAngle), 1);
+        Assert.Equal(turn.x, float.Parse(OkScend_PlayTool.okScreen._cameraTiltAngle, CultureInfo.InvariantCulture), 1);
+        Assert.Equal(turn.y, float.Parse(OkScend_PlayTool.okScreen._cameraPanAngle, CultureInfo.InvariantCulture), 1);
 
         // the saved angles, read back by the preset pick, give the same view
         Host.Click(UI + "ui_box_bottom/ui_bt_selectCamera");

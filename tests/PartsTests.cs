@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -456,22 +457,15 @@ screen 22 Two
     [Fact]
     public void Plan_ExportXml_WritesThePlanThatGetReadsBack()
     {
-        // The code names a Windows path, D:\JalsaraSVN\...\xml_content.xml. On Linux that is one file name,
-        // relative to the current folder, so the export is read from there.
-        const string named = @"D:\JalsaraSVN\WinCilent\branchs\Tool_Football\X11\Tool_Football\bin\Debug\Session\_20160804163625\xml_content.xml";
-        string cwd = Directory.GetCurrentDirectory();
-        string dir = Path.Combine(Path.GetTempPath(), "okscend_export_" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
+        // the export goes to the data folder, Session/_<yyyyMMddHHmmss>/xml_content.xml
+        string dir = Run.Start("OkScend_PlayToolV1");
         Ok_Obj.Plan plan = new Ok_Obj.Plan();
         plan.Get(PlanXml);
-        try
-        {
-            Directory.SetCurrentDirectory(dir);
-            Assert.True(plan.Export_Xml());
-        }
-        finally { Directory.SetCurrentDirectory(cwd); }
+        Assert.True(plan.Export_Xml());
 
-        string written = File.ReadAllText(Path.Combine(dir, named));
+        string file = Assert.Single(Directory.GetFiles(Path.Combine(dir, "StreamingAssets", "Session"), "xml_content.xml", SearchOption.AllDirectories));
+        Assert.Matches(@"^_\d{14}$", Path.GetFileName(Path.GetDirectoryName(file)));
+        string written = File.ReadAllText(file);
         XmlDocument doc = new XmlDocument();
         doc.LoadXml(written);
         Assert.Equal("session_data", doc.DocumentElement.Name);
@@ -481,6 +475,116 @@ screen 22 Two
         back.Get(written);
         Assert.Equal(PlanRead, Describe(back).Replace("\r", ""));
         Assert.Equal(plan.allObj.Count, back.allObj.Count);
+    }
+
+    // ---------------- B10 the plan's pieces ----------------
+
+    static string MoverPlayer(int x, string anim)
+    {
+        return "<player><_playerLibraryId>1</_playerLibraryId><_x>" + x + "</_x><_y>0</_y><_z>0</_z><_rotationY>0</_rotationY>" +
+            string.Concat(new[] { "skin", "top", "bottom", "shoes", "socks", "hair" }.Select(c => "<_" + c + "Color>0x000000</_" + c + "Color>")) +
+            "<_animObjectId>" + anim + "</_animObjectId><_animTimeFrom>0</_animTimeFrom><_animTimeTo>1</_animTimeTo></player>";
+    }
+
+    [Fact]
+    public void Player_RunsAlongItsPathFacingEachNextPoint_WithoutALineOfItsOwnStaysWhereItStands()
+    {
+        Run.Start("OkScend_PlayToolV1");
+        Ok_Obj.Plan plan = new Ok_Obj.Plan();
+        plan.Get("<session_data><session><screen><_screenId>5</_screenId>" + MoverPlayer(0, "run") + MoverPlayer(500, "lost") +
+            "<line><_animObjectId>run</_animObjectId><_pathData>M|0|0|0|200|0|0|200|0|200</_pathData></line></screen></session></session_data>");
+        OkScend_PlayTool.okPlan = plan;
+        OkScend_PlayTool.okScreen = plan.screens[0];
+        OkScend_PlayTool.loodStatus = true;
+        Transform pitch = new GameObject("pitch").transform;
+        Transform runner = OkUtils_Plan.player_create(plan.screenPlayers["5"][0], null, pitch, "").transform.GetChild(0);
+        Transform lost = OkUtils_Plan.player_create(plan.screenPlayers["5"][1], null, pitch, "").transform.GetChild(0);
+
+        Host.RunFrames(3);                       // the runner hands over to its mover, which heads along x
+        Transform mover = Host.Object("OkMove(Clone)").transform;
+        Assert.False(runner.gameObject.activeSelf);
+        Near(1, 0, 0, mover.forward);
+        Host.RunFrames(150);                     // past the corner (about 1.74 a frame): toward (200, 0, 200)
+        Near(0, 0, 1, mover.forward);
+        Host.RunFrames(150);
+        Assert.True(runner.gameObject.activeSelf);
+        Near(200, 0, 200, runner.position);
+
+        Assert.True(lost.gameObject.activeSelf);
+        Near(500, 0, 0, lost.position);
+        Assert.DoesNotContain(Host.Log, l => l.Contains("Exception"));
+    }
+
+    [Fact]
+    public void Pieces_ScaleTheModelOnceInPlace_ARestyleReplacesTheMarks_TextStyleBeforeStart()
+    {
+        Run.Start("OkScend_PlayToolV1");
+        Host.RunFrames(1);
+        OkPfb_Player player = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("OKPrefab/OkPlayer/OkPlayer"))).GetComponent<OkPfb_Player>();
+        player.set_Player("1", "model");
+        player.set_Position(new Vector3(100, 0, 0));
+        Transform model = player.transform.Find("model");
+        Vector3 size = model.lossyScale;
+        player.set_Scale(2);
+        Near(2 * size.x, 2 * size.y, 2 * size.z, model.lossyScale);
+        Near(100, 0, 0, model.position);
+        OkPfb_Equipment cone = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("OKPrefab/OkEquipment/OkEquipment"))).GetComponent<OkPfb_Equipment>();
+        cone.set_Equipment("3", "cone");
+        cone.set_Position(new Vector3(50, 0, 0));
+        size = cone.transform.Find("cone").lossyScale;
+        cone.set_Scale(2);
+        Near(2 * size.x, 2 * size.y, 2 * size.z, cone.transform.Find("cone").lossyScale);
+        Near(50, 0, 0, cone.transform.Find("cone").position);
+
+        OkPfb_PitchMarks marks = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("OKPrefab/OKPitchMarks/OKPitchMarks"))).GetComponent<OkPfb_PitchMarks>();
+        marks.ok_StyleId = "1";                  // a preset style, set before Start
+        marks.set_Style("3");
+        marks.set_Style("5");
+        Host.RunFrames(1);
+        Assert.Equal(new[] { "PitchMarksRectangle(Clone)" }, marks.transform.Cast<Transform>().Select(t => t.name));
+
+        OkPfb_Text text = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("OKPrefab/OkText/OkText"))).GetComponent<OkPfb_Text>();
+        text.set_Style("1,0xFF0000,2");
+        TextMesh info = text.transform.Find("textInfo").GetComponent<TextMesh>();
+        Assert.Equal(FontStyle.Bold, info.fontStyle);
+        Assert.Equal(new Color(1, 0, 0), info.color);
+        Assert.Equal(35, info.fontSize);
+    }
+
+    [Fact]
+    public void PlanPieces_UnderACommaLocale_ReadThePlansDotDecimals()
+    {
+        Run.Start("OkScend_PlayToolV1");
+        Host.RunFrames(1);
+        CultureInfo.CurrentCulture = Run.Comma();
+        try
+        {
+            Ok_Obj.Plan plan = new Ok_Obj.Plan();
+            plan.Get(@"<session_data><session>
+  <lines_library><_linesLibraryId>1</_linesLibraryId><_lineType>0</_lineType><_lineStyle>0</_lineStyle><_useArrowHead>0</_useArrowHead><_lineColor>0x00FF00</_lineColor></lines_library>
+  <lines_library><_linesLibraryId>2</_linesLibraryId><_lineType>2</_lineType><_lineColor>0x00FF00</_lineColor></lines_library>
+  <screen><_screenId>1</_screenId><_cameraTarget>7.0</_cameraTarget><_cameraTiltAngle>0</_cameraTiltAngle><_cameraPanAngle>0</_cameraPanAngle><_cameraZoom>1500.5</_cameraZoom>
+    <equipment><_equipmentLibraryId>3</_equipmentLibraryId><_x>10.5</_x><_y>0</_y><_z>-4.25</_z><_rotationY>0</_rotationY><_equipColor>-1</_equipColor></equipment>
+    <text><_textContent>Go</_textContent><_textStyle>0</_textStyle><_x>1.5</_x><_y>0</_y><_z>300.5</_z></text>
+    <line><_linesLibraryId>1</_linesLibraryId><_lineType>-1</_lineType><_lineStyle>-1</_lineStyle><_useArrowHead>-1</_useArrowHead><_lineColor>-1</_lineColor><_pathData>M|0.5|0|1.5|10.5|0|-2.5</_pathData></line>
+    <line><_linesLibraryId>2</_linesLibraryId><_lineType>-1</_lineType><_lineColor>-1</_lineColor><_pathData>M|-8.5|0|-6.5|4.5|0|2.5</_pathData></line>
+  </screen></session></session_data>");
+            OkScend_PlayTool.okPlan = plan;
+            Transform pitch = new GameObject("pitch").transform;
+
+            Near(10.5, 0, -4.25, OkUtils_Plan.equipment_create(plan.screenEquipment["1"][0], pitch, null).transform.GetChild(0).localPosition);
+            Near(1.5, 0, 300.5, OkUtils_Plan.text_create(plan.screenTexts["1"][0], pitch).transform.localPosition);
+            Assert.Equal(new[] { new Vector3(10.5f, 0, -2.5f), new Vector3(0.5f, 0, 1.5f) },
+                OkUtils_Plan.line_create(plan.screenLines["1"][0], pitch).GetComponent<OkPfb_Line>().lineGame.points3);
+            Vector3[] area = OkUtils_Plan.line_create(plan.screenLines["1"][1], pitch).GetComponent<MeshFilter>().mesh.vertices;
+            Assert.Equal(new Vector3(4.5f, 0, 2.5f), area[0]);
+            Assert.Equal(new Vector3(-8.5f, 0, -6.5f), area[3]);
+
+            GameObject cam = new GameObject("cam"), to = new GameObject("to");
+            OkUtils_Camera.get_CameraTarget(plan.screens[0], cam, to);   // preset 7 is the centre
+            Near(0, 0, -1500.5, cam.transform.position);
+        }
+        finally { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
     }
 
     // ---------------- B9 the tools ----------------

@@ -62,7 +62,7 @@ public class PlayerTests
         Assert.Equal(new Color(0, 1, 1, 0.3f), kit.GetColor("_ColorTop"));
         Assert.Equal(new Color(1, 0, 0, 0.3f), kit.GetColor("_ColorSocks"));
         Assert.True(own.localScale.x < 0);
-        Assert.Equal(6, Child("OkEquipment(Clone)", 1).parent.childCount);
+        Assert.Equal(5, Child("OkEquipment(Clone)", 1).parent.childCount);   // a tyre every 80 along 250, the first the one placed
         Assert.Equal("Defend", Go("uiOrth/ui_box_text").transform.GetChild(0).Find("textInfo1").GetComponent<TextMesh>().text);
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -16,5 +17,14 @@ static class Run
         Host.Output = line => { };
         Host.Start(dir, scenes);
         return dir;
+    }
+
+    /// <summary>A device locale that writes decimals with a comma and groups thousands with a dot.</summary>
+    public static CultureInfo Comma()
+    {
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        return comma;
     }
 }

@@ -294,7 +294,7 @@ public class OkScend_PlayToolV1 : MonoBehaviour
         if (!myLoading_Status) return;
         __callback_set_acton_status_ture();
         Debug.Log(mySession_ScreenObj._cameraTarget);
-        OkUtils_Pfb.show_VideoSelect((int)float.Parse(mySession_ScreenObj._cameraTarget), myUI_mian.transform,
+        OkUtils_Pfb.show_VideoSelect((int)float.Parse(mySession_ScreenObj._cameraTarget, System.Globalization.CultureInfo.InvariantCulture), myUI_mian.transform,
             new OkCom_EditCallBack.CallBack_OneObj(__callback_selectCamera)
             );
 

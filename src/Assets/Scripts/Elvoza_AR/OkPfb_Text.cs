@@ -51,6 +51,8 @@ public class OkPfb_Text : MonoBehaviour
     }
     public void set_Style(string style)
     {
+        if (!ok_StartStatus) Start();
+
         string[] temp=style.Split(',');
         if (temp[0]=="0") ok_GameTextInfo.GetComponent<TextMesh>().fontStyle =FontStyle.Normal;
         else ok_GameTextInfo.GetComponent<TextMesh>().fontStyle =FontStyle.Bold;

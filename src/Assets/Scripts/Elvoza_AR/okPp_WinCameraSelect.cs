@@ -62,7 +62,7 @@ public class OkPfb_WinCameraSelect : MonoBehaviour
 
     void select(string num)
     {
-        string _key = "c" + float.Parse(num).ToString("f0");
+        string _key = "c" + float.Parse(num, System.Globalization.CultureInfo.InvariantCulture).ToString("f0");
 
         if (camera_select_box == null)
             camera_select_box = transform.Find("camera_select_box").gameObject;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Vectrosity;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 public class OkPfb_Line : MonoBehaviour {
@@ -36,8 +37,8 @@ public class OkPfb_Line : MonoBehaviour {
                 if (okPath.Length < 6) return;
 
                 Vector3[] linePoints = new Vector3[]{
-                new Vector3(float.Parse(okPath[okPath.Length-3]),float.Parse(okPath[okPath.Length-2]),float.Parse(okPath[okPath.Length-1])),
-                new Vector3(float.Parse(okPath[okPath.Length-6]),float.Parse(okPath[okPath.Length-5]),float.Parse(okPath[okPath.Length-4]))};
+                new Vector3(float.Parse(okPath[okPath.Length-3], CultureInfo.InvariantCulture),float.Parse(okPath[okPath.Length-2], CultureInfo.InvariantCulture),float.Parse(okPath[okPath.Length-1], CultureInfo.InvariantCulture)),
+                new Vector3(float.Parse(okPath[okPath.Length-6], CultureInfo.InvariantCulture),float.Parse(okPath[okPath.Length-5], CultureInfo.InvariantCulture),float.Parse(okPath[okPath.Length-4], CultureInfo.InvariantCulture))};
 
                 if (_style == "0") set_StraightLine(okLine._myid, linePoints, true, true); //實線
                 else set_StraightLine(okLine._myid, linePoints, false, true);       //虛線
@@ -102,7 +103,7 @@ public class OkPfb_Line : MonoBehaviour {
                 {
                     try
                     {
-                        linePoints.Add(new Vector3(float.Parse(okPath[i]), float.Parse(okPath[i + 1]), float.Parse(okPath[i + 2])));
+                        linePoints.Add(new Vector3(float.Parse(okPath[i], CultureInfo.InvariantCulture), float.Parse(okPath[i + 1], CultureInfo.InvariantCulture), float.Parse(okPath[i + 2], CultureInfo.InvariantCulture)));
                     }
                     catch { }
                 }
@@ -130,7 +131,7 @@ public class OkPfb_Line : MonoBehaviour {
                         gameLineArrowRight = Instantiate((GameObject)Resources.Load("OKPrefab/OkLine/OkLineArrow"));
                         gameLineArrowRight.transform.position = linePoints[0];
                         gameLineArrowRight.transform.SetParent(this.transform);
-                        Quaternion fixRotation = Quaternion.LookRotation(linePoints[0] - linePoints[2]);
+                        Quaternion fixRotation = Quaternion.LookRotation(linePoints[0] - linePoints[Mathf.Min(2, linePoints.Count - 1)]);
                         gameLineArrowRight.transform.rotation = Quaternion.Lerp(gameLineArrowRight.transform.rotation, fixRotation, 1000f);
                         gameLineArrowRight.transform.Translate(Vector3.forward * 5);
                     }
@@ -150,7 +151,7 @@ public class OkPfb_Line : MonoBehaviour {
                         gameLineArrowRight = Instantiate((GameObject)Resources.Load("OKPrefab/OkLine/OkLineArrow"));
                         gameLineArrowRight.transform.position = linePoints[0];
                         gameLineArrowRight.transform.SetParent(this.transform);
-                        Quaternion fixRotation1 = Quaternion.LookRotation(linePoints[0] - linePoints[2]);
+                        Quaternion fixRotation1 = Quaternion.LookRotation(linePoints[0] - linePoints[Mathf.Min(2, linePoints.Count - 1)]);
                         gameLineArrowRight.transform.rotation = Quaternion.Lerp(gameLineArrowRight.transform.rotation, fixRotation1, 1000f);
                         gameLineArrowRight.transform.Translate(Vector3.forward * 5);
                     }
@@ -163,7 +164,7 @@ public class OkPfb_Line : MonoBehaviour {
             if (okLine._lineColor == "-1") set_Color(OkUtils_Tool.get_Color(lineLB._lineColor));
             else set_Color(OkUtils_Tool.get_Color(okLine._lineColor));
         }
-        catch { }
+        catch (System.Exception e) { Debug.LogException(e); }
     }
 
     //實線線條
@@ -174,6 +175,7 @@ public class OkPfb_Line : MonoBehaviour {
             Material mat = Instantiate(Resources.Load("OKPrefab/OkLine/Material/OkMate_Line", typeof(Material))) as Material;
             if (!isLineReal)
             {
+                Destroy(mat);
                 mat = Instantiate(Resources.Load("OKPrefab/OkLine/Material/OkMate_LineXX", typeof(Material))) as Material;
                 if (isLineStraight)
                 {
@@ -208,7 +210,7 @@ public class OkPfb_Line : MonoBehaviour {
     //線條顏色
     public void set_Color(Color color)
     {
-        if (lineGame.material != null) lineGame.material.color = color;
+        if (lineGame != null && lineGame.material != null) lineGame.material.color = color;
         if (gameLineArrowLeft != null) gameLineArrowLeft.GetComponent<MeshRenderer>().material.color = color;
         if (gameLineArrowRight != null) gameLineArrowRight.GetComponent<MeshRenderer>().material.color = color;
     }

@@ -37,6 +37,7 @@ public class OkPfb_PitchMarks : MonoBehaviour {
         else if (texstyleId == "8") style = Resources.Load(path + "PitchMarksRectangleIn6");
         else if (texstyleId == "9") style = Resources.Load(path + "PitchMarksThirds");
 
+        if (ok_GameStyle != null) Destroy(ok_GameStyle); //換掉之前的樣式
         if (style != null)
         {
             ok_GameStyle = (GameObject)Instantiate((GameObject)style);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 using static Ok_Obj.OBase;
 
 public class OkPfb_Player : MonoBehaviour {
@@ -101,7 +102,6 @@ public class OkPfb_Player : MonoBehaviour {
     public void set_Scale(float scale)
     {
         if (!ok_StartStatus) { Start(); }
-        this.transform.localScale = this.transform.localScale * scale;
         if (ok_GamePlayer != null) ok_GamePlayer.transform.localScale = ok_GamePlayer.transform.localScale * scale;
         
     }
@@ -132,7 +132,7 @@ public class OkPfb_Player : MonoBehaviour {
         {
             if (!moveToto)
             {
-                if (5f * float.Parse(ok_PlayerData._animTimeFrom) <= OkScend_PlayTool.okPlayTime)
+                if (5f * float.Parse(ok_PlayerData._animTimeFrom, CultureInfo.InvariantCulture) <= OkScend_PlayTool.okPlayTime)
                 {
                     moveToto = true;
                     foreach (var okLine in OkScend_PlayTool.okPlan.screenLines[OkScend_PlayTool.okScreen._screenId])
@@ -145,11 +145,11 @@ public class OkPfb_Player : MonoBehaviour {
                             for (int i = 0; i < okPath.Length; i++)
                             {
                                 //derive point(x,y,z)
-                                var3Move.x = float.Parse(okPath[i]);
+                                var3Move.x = float.Parse(okPath[i], CultureInfo.InvariantCulture);
                                 i++;
-                                var3Move.y = float.Parse(okPath[i]);
+                                var3Move.y = float.Parse(okPath[i], CultureInfo.InvariantCulture);
                                 i++;
-                                var3Move.z = float.Parse(okPath[i]);
+                                var3Move.z = float.Parse(okPath[i], CultureInfo.InvariantCulture);
                                 //remove the repeating 3D points = reduce move step for smooth moving
                                 try{
                                     float dis = Vector3.Distance(tempV3, var3Move);
@@ -173,7 +173,7 @@ public class OkPfb_Player : MonoBehaviour {
                 }
             }
         }
-        if (moveToto)
+        if (moveToto && arrPath.Count > 0) //路徑沒有點則不移動
         {
             //Ready = idle
             if (moveId == 0)
@@ -197,14 +197,14 @@ public class OkPfb_Player : MonoBehaviour {
                 }
                 else
                 {
-                    Vector3 _rotationToTarget = gameMove.transform.position - ok_GamePlayer.transform.position;
+                    Vector3 _rotationToTarget = var3Move - gameMove.transform.position;
 
                     Quaternion fixRotation = Quaternion.LookRotation(_rotationToTarget);
 
                     gameMove.transform.rotation = Quaternion.Lerp(gameMove.transform.rotation, fixRotation, 1.0f * 1000f);
 
                     float moveSpeed = OkUtils_Tool.count_Distance(arrPath) / 2330f * 500f;
-                    double movePerSec = 5.0 * (double.Parse(ok_PlayerData._animTimeTo) - double.Parse(ok_PlayerData._animTimeFrom));
+                    double movePerSec = 5.0 * (double.Parse(ok_PlayerData._animTimeTo, CultureInfo.InvariantCulture) - double.Parse(ok_PlayerData._animTimeFrom, CultureInfo.InvariantCulture));
                     movePerSec -= arrPath.Count * 0.025;
                     moveSpeed = moveSpeed * (float)(5.0 / movePerSec);
                     gameMove.transform.position = Vector3.MoveTowards(gameMove.transform.position, var3Move, Time.deltaTime * moveSpeed);

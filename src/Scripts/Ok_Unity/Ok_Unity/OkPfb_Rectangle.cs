@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class OkPfb_Rectangle : MonoBehaviour {
 
@@ -11,8 +12,8 @@ public class OkPfb_Rectangle : MonoBehaviour {
     {
         string[] okPath = okLine._pathData.Split('|');
         Vector3[] linePoints = new Vector3[]{
-                    new Vector3(float.Parse(okPath[okPath.Length-3]),float.Parse(okPath[okPath.Length-2]),float.Parse(okPath[okPath.Length-1])),
-                    new Vector3(float.Parse(okPath[okPath.Length-6]),float.Parse(okPath[okPath.Length-5]),float.Parse(okPath[okPath.Length-4]))};
+                    new Vector3(float.Parse(okPath[okPath.Length-3], CultureInfo.InvariantCulture),float.Parse(okPath[okPath.Length-2], CultureInfo.InvariantCulture),float.Parse(okPath[okPath.Length-1], CultureInfo.InvariantCulture)),
+                    new Vector3(float.Parse(okPath[okPath.Length-6], CultureInfo.InvariantCulture),float.Parse(okPath[okPath.Length-5], CultureInfo.InvariantCulture),float.Parse(okPath[okPath.Length-4], CultureInfo.InvariantCulture))};
 
         //設定大小
         set_Rectangle(linePoints[0], linePoints[1]);

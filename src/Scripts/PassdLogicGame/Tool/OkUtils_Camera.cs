@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// 镜头预设位置
@@ -29,7 +30,7 @@ public class OkUtils_Camera
     static float __get_float(string v, float def)
     {
         float f;
-        if (string.IsNullOrEmpty(v) || !float.TryParse(v, out f)) return def;
+        if (string.IsNullOrEmpty(v) || !float.TryParse(v, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out f)) return def;
         return f;
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// 按方案数据生成场上物件
@@ -11,8 +12,8 @@ public class OkUtils_Plan
         GameObject go = __create("OKPrefab/OkEquipment/OkEquipment", parent);
         OkPfb_Equipment my_pfb = go.GetComponent<OkPfb_Equipment>();
         my_pfb.set_Equipment(v._equipmentLibraryId, v._myid);
-        my_pfb.set_Position(new Vector3(float.Parse(v._x), float.Parse(v._y), float.Parse(v._z)));
-        my_pfb.set_Rotation(float.Parse(v._rotationY));
+        my_pfb.set_Position(new Vector3(float.Parse(v._x, CultureInfo.InvariantCulture), float.Parse(v._y, CultureInfo.InvariantCulture), float.Parse(v._z, CultureInfo.InvariantCulture)));
+        my_pfb.set_Rotation(float.Parse(v._rotationY, CultureInfo.InvariantCulture));
         my_pfb.set_Material(v);
         if (!string.IsNullOrEmpty(v._pathData)) my_pfb.set_PathPosition(v);
         return go;
@@ -26,8 +27,8 @@ public class OkUtils_Plan
         if (!string.IsNullOrEmpty(name)) go.name = name;
         OkPfb_Player my_pfb = go.GetComponent<OkPfb_Player>();
         my_pfb.set_Player(v._playerLibraryId, v._myid);
-        my_pfb.set_Position(new Vector3(float.Parse(v._x), float.Parse(v._y), float.Parse(v._z)));
-        my_pfb.set_Rotation(float.Parse(v._rotationY));
+        my_pfb.set_Position(new Vector3(float.Parse(v._x, CultureInfo.InvariantCulture), float.Parse(v._y, CultureInfo.InvariantCulture), float.Parse(v._z, CultureInfo.InvariantCulture)));
+        my_pfb.set_Rotation(float.Parse(v._rotationY, CultureInfo.InvariantCulture));
         my_pfb.set_Material(v, OkScend_PlayTool.okPlan.Get_kit(v));
         return go;
     }
@@ -40,7 +41,7 @@ public class OkUtils_Plan
         OkPfb_Text my_pfb = go.GetComponent<OkPfb_Text>();
         my_pfb.set_TextInfo(v._textContent);
         if (!string.IsNullOrEmpty(v._textContent2)) my_pfb.set_TextInfo1(v._textContent2);
-        my_pfb.set_Position(new Vector3(float.Parse(v._x), float.Parse(v._y), float.Parse(v._z)));
+        my_pfb.set_Position(new Vector3(float.Parse(v._x, CultureInfo.InvariantCulture), float.Parse(v._y, CultureInfo.InvariantCulture), float.Parse(v._z, CultureInfo.InvariantCulture)));
         my_pfb.set_Style(v._textStyle);
         return go;
     }

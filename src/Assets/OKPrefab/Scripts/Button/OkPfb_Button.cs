@@ -30,10 +30,16 @@ public class OkPfb_Button : MonoBehaviour
         {
             if(game.name != bind_Obj.name)
             {
-                //写入原始材质球
-                Material[] b = new Material[1];
-                b[0] = bind_Obj.GetComponent<MeshRenderer>().materials[1];
-                bind_Obj.GetComponent<MeshRenderer>().materials = b;
+                //写入原始材质球(没换成透明材质球的不用还原)
+                try
+                {
+                    Material[] b = new Material[1];
+                    b[0] = bind_Obj.GetComponent<MeshRenderer>().materials[1];
+                    bind_Obj.GetComponent<MeshRenderer>().materials = b;
+                }
+                catch
+                {
+                }
 
                 bind_Obj = game;
                 __isYinying = true;

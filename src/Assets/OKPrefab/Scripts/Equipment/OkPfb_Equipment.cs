@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using static Ok_Obj;
 public class OkPfb_Equipment : MonoBehaviour
 {
@@ -93,7 +94,7 @@ public class OkPfb_Equipment : MonoBehaviour
         }
         if (ok_EquipmentId == "33")//鞋印素材
         {
-            ok_GameEquipment.GetComponent<MeshRenderer>().material = Resources.Load("OKPrefab/OkEquipment/OkFlatShoeLeft/Material/Ok_MateFlatShoeLeft", typeof(Material)) as Material;
+            ok_GameEquipment.GetComponent<MeshRenderer>().material = Resources.Load("OKPrefab/OkEquipment/OkFlatShoeRight/Material/Ok_MateFlatShoeRight", typeof(Material)) as Material;
         }
     }
     void init_Scale()
@@ -179,18 +180,18 @@ public class OkPfb_Equipment : MonoBehaviour
         {
             string[] PathPoint = equipment._pathData.Split('|');//分割路径数据
 
-            float distance = Mathf.Abs(float.Parse(PathPoint[PathPoint.Length - 1]));
+            float distance = Mathf.Abs(float.Parse(PathPoint[PathPoint.Length - 1], CultureInfo.InvariantCulture));
             for (int i = 0; i < 1000; i++)
             {
-                set_Equipment(equipment._equipmentLibraryId, equipment._myid);//设置装备
-                set_Position(new Vector3(float.Parse(equipment._x), float.Parse(equipment._y), float.Parse(equipment._z)));
-                set_Rotation(float.Parse(equipment._rotationY));
+                if (i > 0) set_Equipment(equipment._equipmentLibraryId, equipment._myid);//设置装备,起点沿用已有的
+                set_Position(new Vector3(float.Parse(equipment._x, CultureInfo.InvariantCulture), float.Parse(equipment._y, CultureInfo.InvariantCulture), float.Parse(equipment._z, CultureInfo.InvariantCulture)));
+                set_Rotation(float.Parse(equipment._rotationY, CultureInfo.InvariantCulture));
                 set_Material(equipment);
 
                 ok_GameEquipment.transform.Translate(Vector3.forward * i*80);
 
                 float _round = Vector3.Distance(ok_GameEquipment.transform.position, 
-                    new Vector3(float.Parse(equipment._x), float.Parse(equipment._y), float.Parse(equipment._z)));
+                    new Vector3(float.Parse(equipment._x, CultureInfo.InvariantCulture), float.Parse(equipment._y, CultureInfo.InvariantCulture), float.Parse(equipment._z, CultureInfo.InvariantCulture)));
 
                 if (_round >= distance)
                 {
@@ -228,7 +229,6 @@ public class OkPfb_Equipment : MonoBehaviour
     {
         if (!ok_StartStatus) Start();
 
-        transform.localScale = transform.localScale * scale;
         if(ok_GameEquipment != null)
             ok_GameEquipment.transform.localScale = ok_GameEquipment.transform.localScale * scale;
     }

@@ -43,7 +43,7 @@ public class OkPfb_CameraSelect : MonoBehaviour {
     /// </summary>
     public void select(string num)
     {
-        float f_num = float.Parse(num);
+        float f_num = float.Parse(num, System.Globalization.CultureInfo.InvariantCulture);
         string _str = "c"+ f_num.ToString("f0");
         if (camera_select_box == null)
             camera_select_box = transform.Find("camera_select_box").gameObject;

@@ -580,9 +580,9 @@ public class OkScend_EditTool : MonoBehaviour
 
     void __edit_update()
     {
-        mySession_ScreenObj._cameraTiltAngle = myCa_main.transform.eulerAngles.x.ToString("f2");
+        mySession_ScreenObj._cameraTiltAngle = myCa_main.transform.eulerAngles.x.ToString("f2", System.Globalization.CultureInfo.InvariantCulture);
         
-        mySession_ScreenObj._cameraPanAngle = myCa_main.transform.eulerAngles.y.ToString("f2");
+        mySession_ScreenObj._cameraPanAngle = myCa_main.transform.eulerAngles.y.ToString("f2", System.Globalization.CultureInfo.InvariantCulture);
     }
     #endregion
 
