@@ -202,6 +202,12 @@ public class PlayerTests
         VectorLine line = pen.GetChild(2).GetComponent<VectorObject>().vectorLine;
         Assert.Equal(new Vector2(100, 100), line.points2[0]);
         Assert.Equal(new Vector2(300, 200), line.points2[line.points2.Count - 1]);
+        Host.Press(Root + "uiOrth/ui_box_pen/ui_bt_pen_exit");  // held over a second, another button leaves the drawing
+        Host.RunFrames(30);
+        Host.Release(Root + "uiOrth/ui_box_pen/ui_bt_pen_exit");
+        Host.RunFrames(1);
+        Assert.Equal(3, pen.childCount);
+        Host.Click(Root + "uiMain/ui_box_btn/ui_bt_pen");
         Host.Click(Root + "uiOrth/ui_box_pen/ui_bt_pen_back");
         Host.Click(Root + "uiOrth/ui_box_pen/ui_bt_pen_back");
         Assert.Equal(new[] { "ui_bt_pen_exit", "ui_bt_pen_back" }, pen.Cast<Transform>().Select(t => t.name));

@@ -214,6 +214,8 @@ public class OkScend_PlayAnimation : MonoBehaviour
                 catch(Exception e)
                 {
                     api.API_Error("14:加载动画失败" + e.ToString());                  
+                    api.API_LoadingEnd();
+                    if (www.assetBundle != null) www.assetBundle.Unload(false);
                 }
             }
         }
@@ -221,6 +223,7 @@ public class OkScend_PlayAnimation : MonoBehaviour
         {
             api.API_Error("11:加载动画失败");
         }
+        www.Dispose();
     }
 
     void uiAuto()

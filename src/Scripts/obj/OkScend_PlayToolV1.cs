@@ -160,7 +160,7 @@ public class OkScend_PlayToolV1 : MonoBehaviour
     }
     void __eve_img(GameObject go)
     {
-        __status_bt_text_clear = true;
+        __status_bt_text_clear = go.name == "ui_bt_pen_back"; //只有长按回退键才连续清除画线
         string mm = go.GetComponent<Image>().sprite.name;
         if (mm.Substring(mm.Length - 1, 1) == "1") mm = mm.Substring(0, mm.Length - 1);
         else mm += "1";
@@ -371,6 +371,7 @@ public class OkScend_PlayToolV1 : MonoBehaviour
             if (string.IsNullOrEmpty(htmlWwww.error))
                 mySession_Xml = System.Text.Encoding.UTF8.GetString(htmlWwww.bytes);
             else mySession_Xml = "";
+            htmlWwww.Dispose();
         }
         if (mySession_Xml.Trim() != "")
         {
@@ -613,7 +614,7 @@ public class OkScend_PlayToolV1 : MonoBehaviour
         if (_paizhao)
         {
             _paizhao = false;
-            string file = sollavo_Tool.Get_DirPath("ScreenImg/") + DateTime.Now.ToString("yyyyMMddHHmmssssssss") + ".png";
+            string file = sollavo_Tool.Get_DirPath("ScreenImg/") + DateTime.Now.ToString("yyyyMMddHHmmssffffff") + ".png";
 
             Application.CaptureScreenshot(file, 10);// 屏幕截图
             _showMain = true;

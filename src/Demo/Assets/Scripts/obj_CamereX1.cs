@@ -104,6 +104,9 @@ public class obj_CamereX1 : MonoBehaviour
 					oneTouch = Input.touches[0];
 					twoTouch = Input.touches[1];
 					
+					//	新的双指手势从按下时的距离算起
+					if( oneTouch.phase == TouchPhase.Began || twoTouch.phase == TouchPhase.Began )
+						lastScaleDistance = Vector2.Distance( oneTouch.position , twoTouch.position );
 					//	表示指定id此时被移动
 					if( oneTouch.phase == TouchPhase.Moved && twoTouch.phase == TouchPhase.Moved )
 					{

@@ -343,6 +343,7 @@ public class OkScend_EditTool : MonoBehaviour
                 mySession_Xml = "";
             else
                 mySession_Xml = System.Text.Encoding.UTF8.GetString(loadHTML.bytes);
+            loadHTML.Dispose();
         }
         if (mySession_Xml.Trim() != "")
         {
@@ -541,7 +542,7 @@ public class OkScend_EditTool : MonoBehaviour
         if (_paizhao)
         {
             _paizhao = false;
-            string s = sollavo_Tool.Get_DirPath("ScreenImg/") + System.DateTime.Now.ToString("yyyyMMddHHmmssssssss") + ".png";//用系统时间表示截屏文件名称
+            string s = sollavo_Tool.Get_DirPath("ScreenImg/") + System.DateTime.Now.ToString("yyyyMMddHHmmssffffff") + ".png";//用系统时间表示截屏文件名称
             Application.CaptureScreenshot(s, 10);   //超采样数
             _showMain = true;
             __i = 0;
