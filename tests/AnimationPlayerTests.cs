@@ -34,7 +34,7 @@ public class AnimationPlayerTests
     [Theory]
     [InlineData("My title", "My title")]
     [InlineData("", "动画视频")]
-    public void A1_LoadShowsTheTitleAndTheRigUnderTheRootFollowedByTheCamera(string title, string shown)
+    public void LoadShowsTheTitleAndTheRigUnderTheRootFollowedByTheCamera(string title, string shown)
     {
         Load("rig|" + title);
 
@@ -58,7 +58,7 @@ public class AnimationPlayerTests
     [Theory]
     [InlineData("|My title", "API_Error:11:Animation文件名不能为空")]
     [InlineData("rig", "API_Error:14:参数类型错误")]
-    public void A1_BadParameterIsReportedAndThePlayerStays(string parameter, string error)
+    public void BadParameterIsReportedAndThePlayerStays(string parameter, string error)
     {
         Load(parameter);
 
@@ -69,7 +69,7 @@ public class AnimationPlayerTests
     }
 
     [Fact]
-    public void A1_MissingFileReportsTheReasonAndEndsLoading()
+    public void MissingFileReportsTheReasonAndEndsLoading()
     {
         Load("absent|My title");
 
@@ -83,7 +83,7 @@ public class AnimationPlayerTests
     }
 
     [Fact]
-    public void A2_SpeedButtonCyclesTheClipSpeedAndItsPicture()
+    public void SpeedButtonCyclesTheClipSpeedAndItsPicture()
     {
         Load("rig|My title");
         AnimationState clip = Host.Object(Root + "/Rig(Clone)").GetComponent<Animation>()["Take 001"];
@@ -100,7 +100,7 @@ public class AnimationPlayerTests
     [Theory]
     [InlineData("rig", "Rig(Clone)", "Players_Head", "Players_Spine", "Players_Foot", "Players_Ball")]
     [InlineData("fallback", "OldRig(Clone)", "Bip01_HeadNub", "Bip01_R_Thigh", "Bip01_R_Toe0", "Bip01_zuqiu")]
-    public void A3_ViewButtonMovesTheCameraTargetThroughTheBones(string file, string rigName, string head, string spine, string foot, string ball)
+    public void ViewButtonMovesTheCameraTargetThroughTheBones(string file, string rigName, string head, string spine, string foot, string ball)
     {
         Load(file + "|My title");
         GameObject rig = Host.Object(Root + "/" + rigName);
@@ -129,7 +129,7 @@ public class AnimationPlayerTests
     }
 
     [Fact]
-    public void A4_ZoomButtonsMoveTheCameraNearerAndFartherWithinItsLimits()
+    public void ZoomButtonsMoveTheCameraNearerAndFartherWithinItsLimits()
     {
         Load("rig|My title");
         obj_CamereX1 cam = Camera();
@@ -153,7 +153,7 @@ public class AnimationPlayerTests
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void A5_BackButtonAndEscapeBreakAndQuitOnTheDesktop(bool escape)
+    public void BackButtonAndEscapeBreakAndQuitOnTheDesktop(bool escape)
     {
         Load("rig|My title");
         Assert.False(Host.QuitRequested);

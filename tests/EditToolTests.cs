@@ -34,7 +34,7 @@ public class EditToolTests : IDisposable
     }
 
     [Fact]
-    public void E1_Load_ShowsScreen2OfTheSession()
+    public void Load_ShowsScreen2OfTheSession()
     {
         Run.Start("OkScend_EditTool");
         Host.RunFrames(1);
@@ -60,7 +60,7 @@ public class EditToolTests : IDisposable
     }
 
     [Fact]
-    public void E2_SessionTexts_OkWritesTitleAndOverviewToThePlan()
+    public void SessionTexts_OkWritesTitleAndOverviewToThePlan()
     {
         Load();
         Host.Click(UI + "ui_box_title/ui_txt_title");
@@ -78,7 +78,7 @@ public class EditToolTests : IDisposable
     }
 
     [Fact]
-    public void E3_ScreenTexts_OkWritesToTheShownScreenOnly()
+    public void ScreenTexts_OkWritesToTheShownScreenOnly()
     {
         Load();
         Host.Click(UI + "ui_box_title/ui_txt_titleitem");
@@ -96,7 +96,7 @@ public class EditToolTests : IDisposable
     }
 
     [Fact]
-    public void E4_Floor_CyclesTextureAndTakesAScreenshot()
+    public void Floor_CyclesTextureAndTakesAScreenshot()
     {
         string dir = Load();
         OkPfb_PitchFloor floor = UnityEngine.Object.FindObjectsOfType<OkPfb_PitchFloor>().Single();
@@ -114,7 +114,7 @@ public class EditToolTests : IDisposable
     }
 
     [Fact]
-    public void E5_Lock_SwitchesPictureAndStopsTheMouseTurningTheView()
+    public void Lock_SwitchesPictureAndStopsTheMouseTurningTheView()
     {
         Load();
         Host.Click(UI + "ui_box_bottom/ui_bt_scaleLook");
@@ -139,7 +139,7 @@ public class EditToolTests : IDisposable
     }
 
     [Fact]
-    public void E6_CameraPreset_OpensOnCurrentAndPickAimsTheCamera()
+    public void CameraPreset_OpensOnCurrentAndPickAimsTheCamera()
     {
         Load();
         Vector3 before = Target();
@@ -157,7 +157,7 @@ public class EditToolTests : IDisposable
     }
 
     [Fact]
-    public void E7_CameraButtons_TurnAndZoomWhileHeld()
+    public void CameraButtons_TurnAndZoomWhileHeld()
     {
         Load();
         float yaw = Camera().eulerAngles.y;
@@ -178,7 +178,7 @@ public class EditToolTests : IDisposable
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void E8_Save_WritesTheCameraTurnThatReaimingReproduces(bool commaLocale)
+    public void Save_WritesTheCameraTurnThatReaimingReproduces(bool commaLocale)
     {
         Load();
         if (commaLocale) CultureInfo.CurrentCulture = Run.Comma();   // the plan's numbers stay dot decimals
@@ -198,7 +198,7 @@ public class EditToolTests : IDisposable
     }
 
     [Fact]
-    public void E9_Escape_BreaksAndQuitsOnTheDesktop()
+    public void Escape_BreaksAndQuitsOnTheDesktop()
     {
         Load();
         Host.SetKey(KeyCode.Escape, true);

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The old player (OkScend_PlayTool, its own build's scene 0) on the tests' session: jobs O1…O11 of issue 8.</summary>
+/// <summary>The old player (OkScend_PlayTool, its own build's scene 0) on the tests' session.</summary>
 public class OldPlayerTests
 {
     const string Root = "OkScend_PlayTool/";
@@ -39,7 +39,7 @@ public class OldPlayerTests
     static void Drop() { Host.MouseButton(0, false); Host.RunFrames(1); }
 
     [Fact]
-    public void O1_LoadShowsTheScreenWithTitlesAndInfoTexts()
+    public void LoadShowsTheScreenWithTitlesAndInfoTexts()
     {
         Load();
         // the loading window was made under uiMain and is closed again
@@ -62,7 +62,7 @@ public class OldPlayerTests
     }
 
     [Fact]
-    public void O2_ScreenListShowsTitlesAndAPickReloadsOnThatScreen()
+    public void ScreenListShowsTitlesAndAPickReloadsOnThatScreen()
     {
         Load();
         Host.Click(UI + "title_box/bt_list");
@@ -82,7 +82,7 @@ public class OldPlayerTests
     }
 
     [Fact]
-    public void O3_TitleShowsAndHidesTheOverviewAndTheInfoButtonTheComments()
+    public void TitleShowsAndHidesTheOverviewAndTheInfoButtonTheComments()
     {
         Load();
         Host.Click(UI + "title_box/play_title");
@@ -99,7 +99,7 @@ public class OldPlayerTests
     }
 
     [Fact]
-    public void O4_CameraPanelMarksThePresetAndAPickTurnsTheCameraToIt()
+    public void CameraPanelMarksThePresetAndAPickTurnsTheCameraToIt()
     {
         Load();
         Host.Click(Btn + "bt_selectCamera");
@@ -117,7 +117,7 @@ public class OldPlayerTests
     }
 
     [Fact]
-    public void O5_FloorButtonTurnsTheTextureOneToFourAndBack()
+    public void FloorButtonTurnsTheTextureOneToFourAndBack()
     {
         Load();
         string[] seen = new string[4];
@@ -142,7 +142,7 @@ public class OldPlayerTests
     }
 
     [Fact]
-    public void O6_LockSwitchesItsPictureAndStopsTheMouseTurningTheView()
+    public void LockSwitchesItsPictureAndStopsTheMouseTurningTheView()
     {
         Load();
         Vector3 before = Camera().eulerAngles;
@@ -158,7 +158,7 @@ public class OldPlayerTests
     }
 
     [Fact]
-    public void O7_NotesDrawADragAndClearRemovesTheLastLineButNeverItself()
+    public void NotesDrawADragAndClearRemovesTheLastLineButNeverItself()
     {
         Load();
         Host.Click(Btn + "bt_selectText");
@@ -182,7 +182,7 @@ public class OldPlayerTests
     }
 
     [Fact]
-    public void O8_HoldingRotateOrZoomMovesTheCameraUntilRelease()
+    public void HoldingRotateOrZoomMovesTheCameraUntilRelease()
     {
         Load();
         Host.Press(Btn + "bt_rotationXR");
@@ -201,7 +201,7 @@ public class OldPlayerTests
     }
 
     [Fact]
-    public void O9_SelectMoveAndTurnAPlayer()
+    public void SelectMoveAndTurnAPlayer()
     {
         Load();
         string player = PlayerPath(0), disc = Root + "OkButton/ok_bottom", arrow = Root + "OkArrow(Clone)/Select(Clone)/Arrow";
@@ -239,7 +239,7 @@ public class OldPlayerTests
     }
 
     [Fact]
-    public void O10_AnAnimatedPlayerRunsAlongItsLineAfterTheLoad()
+    public void AnAnimatedPlayerRunsAlongItsLineAfterTheLoad()
     {
         Load();
         Host.Send("OkScend_PlayTool", "API_LoodScend", "1");
@@ -252,7 +252,7 @@ public class OldPlayerTests
     }
 
     [Fact]
-    public void O11_BackButtonCallsBreakAndTheProgramQuits()
+    public void BackButtonCallsBreakAndTheProgramQuits()
     {
         Load();
         Host.Click(UI + "title_box/bt_houtui");

@@ -34,7 +34,7 @@ public class PartsTests
         return new[] { p[0] * c + cx * s + kx * d * (1 - c), p[1] * c + cy * s + ky * d * (1 - c), p[2] * c + cz * s + kz * d * (1 - c) };
     }
 
-    // ---------------- B3 obj_Controller ----------------
+    // ---------------- obj_Controller ----------------
 
     static List<string> Controlled<T>() where T : obj_Controller.Platform
     {
@@ -116,7 +116,7 @@ public class PartsTests
             "scale 0.2", "update" }, calls);
     }
 
-    // ---------------- B4 obj_Camere ----------------
+    // ---------------- obj_Camere ----------------
 
     static obj_Camere Camera(Vector3 at)
     {
@@ -206,7 +206,7 @@ public class PartsTests
         Near(3 * 1.012, 4 * 1.012, -12 * 1.012, tooNear.TargetRotation.position);
     }
 
-    // ---------------- B5 obj_CamereX1 ----------------
+    // ---------------- obj_CamereX1 ----------------
 
     static obj_CamereX1 PhoneCamera()
     {
@@ -271,7 +271,7 @@ public class PartsTests
         Assert.Equal(10000f, pinch(300, 900));
     }
 
-    // ---------------- B6 OkCom_EditTool.my_ScreenShot ----------------
+    // ---------------- OkCom_EditTool.my_ScreenShot ----------------
 
     [Fact]
     public void ScreenShot_HidesTheUi_WritesThePictureUnderItsName_AndShowsTheUiAgain()
@@ -301,7 +301,7 @@ public class PartsTests
         Assert.True(ui.activeSelf);
     }
 
-    // ---------------- B7 OkPfb_InputOne ----------------
+    // ---------------- OkPfb_InputOne ----------------
 
     static OkPfb_InputOne InputWindow(out Text bound, out List<string> called)
     {
@@ -353,7 +353,7 @@ public class PartsTests
         Assert.False(input.gameObject.activeSelf);
     }
 
-    // ---------------- B8 Ok_Obj.Plan ----------------
+    // ---------------- Ok_Obj.Plan ----------------
 
     const string PlanXml = @"<?xml version=""1.1"" encoding=""utf-8""?>
 <session_data>
@@ -477,7 +477,7 @@ screen 22 Two
         Assert.Equal(plan.allObj.Count, back.allObj.Count);
     }
 
-    // ---------------- B10 the plan's pieces ----------------
+    // ---------------- the plan's pieces ----------------
 
     static string MoverPlayer(int x, string anim)
     {
@@ -587,7 +587,7 @@ screen 22 Two
         finally { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
     }
 
-    // ---------------- B9 the tools ----------------
+    // ---------------- the tools ----------------
 
     [Fact]
     public void XmlUtil_SerializerAndEachDeserialize_GiveTheSameKitBack()
