@@ -345,10 +345,10 @@ public class OkScend_PlayToolV1 : MonoBehaviour
     void __loadingXml()
     {
         myApi.API_LoadingStart();
-        string lua_dir = sollavo_Tool.Get_DirPath("XmlData/");
+        string xml_dir = sollavo_Tool.Get_DirPath("XmlData/");
 
 
-        string url = "file:///" + lua_dir + mySession_FileName + ".xml";
+        string url = "file:///" + xml_dir + mySession_FileName + ".xml";
 
         if (my_debug) url = "file:///E:\\Debug\\Tools\\xml_content.xml";
 
@@ -360,18 +360,18 @@ public class OkScend_PlayToolV1 : MonoBehaviour
         if (mySession_Xml == "")
         {
             bool xml_end = false;
-            WWW htmlWwww = new WWW(url);
+            WWW htmlWww = new WWW(url);
             while (!xml_end)
             {
-                if (htmlWwww.isDone) xml_end = true; // if the downloading  is over
-                if (!string.IsNullOrEmpty(htmlWwww.error)) xml_end = true;
+                if (htmlWww.isDone) xml_end = true; // if the downloading  is over
+                if (!string.IsNullOrEmpty(htmlWww.error)) xml_end = true;
                 yield return new WaitForEndOfFrame();
             }
 
-            if (string.IsNullOrEmpty(htmlWwww.error))
-                mySession_Xml = System.Text.Encoding.UTF8.GetString(htmlWwww.bytes);
+            if (string.IsNullOrEmpty(htmlWww.error))
+                mySession_Xml = System.Text.Encoding.UTF8.GetString(htmlWww.bytes);
             else mySession_Xml = "";
-            htmlWwww.Dispose();
+            htmlWww.Dispose();
         }
         if (mySession_Xml.Trim() != "")
         {

@@ -40,11 +40,11 @@ public class OkCom_EditTool : MonoBehaviour {
 		//	FILE PATH
 		if( _filename.Trim() == "" )
 		 	_filename = DateTime.Now.ToString( "yyyyMMddHHmmssffffff" ) + ".png";
-		string nmae = sollavo_Tool.Get_DirPath( "ScreenImg/" ) + _filename;
+		string path = sollavo_Tool.Get_DirPath( "ScreenImg/" ) + _filename;
 			
-		Debug.Log( string.Format( "截屏了一张图片: {0}", nmae ) );
+		Debug.Log( string.Format( "截屏了一张图片: {0}", path ) );
 
-		System.IO.File.WriteAllBytes( nmae, b );
+		System.IO.File.WriteAllBytes( path, b );
 		Destroy( texture );
 
 		transform.Find("uiMain").gameObject.SetActive(true);

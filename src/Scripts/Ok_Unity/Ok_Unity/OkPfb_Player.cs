@@ -13,7 +13,7 @@ public class OkPfb_Player : MonoBehaviour {
     GameObject gameMove;
 
     public line ok_LineData = new line();
-    bool moveToto = false;
+    bool moveStarted = false;
     ArrayList arrPath = new ArrayList();
     int moveId = 0;
     Vector3 var3Move = new Vector3(0, 0, 0);
@@ -62,7 +62,7 @@ public class OkPfb_Player : MonoBehaviour {
         else if (objId == "16" || objId == "18") player = Resources.Load(path + "Player015a");
         if (player != null)
         {
-            ok_GamePlayer = (GameObject)Instantiate((GameObject)player);
+            ok_GamePlayer = Instantiate((GameObject)player);
             ok_GamePlayer.transform.SetParent(this.transform);
 
             MeshCollider mc = ok_GamePlayer.GetComponent<MeshCollider>();
@@ -130,11 +130,11 @@ public class OkPfb_Player : MonoBehaviour {
 
         if (OkScend_PlayTool.loodStatus) //載入狀態
         {
-            if (!moveToto)
+            if (!moveStarted)
             {
                 if (5f * float.Parse(ok_PlayerData._animTimeFrom, CultureInfo.InvariantCulture) <= OkScend_PlayTool.okPlayTime)
                 {
-                    moveToto = true;
+                    moveStarted = true;
                     foreach (var okLine in OkScend_PlayTool.okPlan.screenLines[OkScend_PlayTool.okScreen._screenId])
                     {
                         if (okLine._animObjectId == ok_PlayerData._animObjectId)
@@ -173,12 +173,12 @@ public class OkPfb_Player : MonoBehaviour {
                 }
             }
         }
-        if (moveToto && arrPath.Count > 0) //路徑沒有點則不移動
+        if (moveStarted && arrPath.Count > 0) //路徑沒有點則不移動
         {
             //Ready = idle
             if (moveId == 0)
             { //置換要移動的榜定點gameMove為起始位置 
-                playerStat();
+                playerStart();
                 //Run,Walk = move
                 var3Move = (Vector3)arrPath[moveId];
                 moveId++;
@@ -218,7 +218,7 @@ public class OkPfb_Player : MonoBehaviour {
 
     }
 
-    private void playerStat()
+    private void playerStart()
     {
         gameMove = (GameObject)Instantiate(Resources.Load("OKPrefab/OkPlayer/OkMove/OkMove"));
         gameMove.transform.localScale = new Vector3(90,90,90);

@@ -10,7 +10,7 @@ namespace Galdalin.Util
     /// </summary>
     public class sollavo_Debug
     {
-        static ArrayList _Variable3 = new ArrayList();//不應展開的類型
+        static ArrayList _PlainTypes = new ArrayList();//不應展開的類型
 
         #region 輸入:物件 輸出:物件之XML
 
@@ -21,7 +21,7 @@ namespace Galdalin.Util
         /// <returns>回傳物件XML字串</returns>
         public static string GetObjXml(object _Obj)
         {
-            _Variable3 = _SetVariable3();
+            _PlainTypes = _SetPlainTypes();
             if (_Obj == null) return "<Null>空對象</Null>";
             else
             {
@@ -71,7 +71,7 @@ namespace Galdalin.Util
 
                         try
                         {
-                            if (_IsVariable3(_FieldInfo.GetValue(_Obj)))
+                            if (_IsPlainType(_FieldInfo.GetValue(_Obj)))
                                 _Info += "<" + _MemberInfo.Name + ">" + _StrToXml(_FieldInfo.GetValue(_Obj).ToString()) + "</" + _MemberInfo.Name + ">\r\n";
                             else
                             {
@@ -117,7 +117,7 @@ namespace Galdalin.Util
                         {
                             MethodInfo _MethodInfo = ObjType.GetProperty(_MemberInfo.Name).GetGetMethod();
 
-                            if (_IsVariable3(_MethodInfo.Invoke(_Obj, null)))
+                            if (_IsPlainType(_MethodInfo.Invoke(_Obj, null)))
                                 _Info += "<" + _MemberInfo.Name + ">" + _StrToXml(_MethodInfo.Invoke(_Obj, null).ToString()) + "</" + _MemberInfo.Name + ">\r\n";
                             else
                             {
@@ -176,7 +176,7 @@ namespace Galdalin.Util
 
             try
             {
-                if (_IsVariable3(_Obj))
+                if (_IsPlainType(_Obj))
                 {
                     _IsTypeInfo = true;
                     _Info += "<object>" + _StrToXml(_Obj.ToString()) + "</object>\r\n";
@@ -246,7 +246,7 @@ namespace Galdalin.Util
             {
                 foreach (object _item in (IEnumerable)_Obj)
                 {
-                    if (_IsVariable3(_item))
+                    if (_IsPlainType(_item))
                     {
                         _Info += "<item>\r\n";
                         _Info += "<" + _item.GetType().Name + ">" + _StrToXml(_item.ToString()) + "</" + _item.GetType().Name + ">\r\n";
@@ -283,7 +283,7 @@ namespace Galdalin.Util
                 try
                 {
                     _Info += "<key type=\"" + _key.GetType().Name + "\">";
-                    if (_IsVariable3(_key)) _Info += _StrToXml(_key.ToString());
+                    if (_IsPlainType(_key)) _Info += _StrToXml(_key.ToString());
                     else _Info = _ObjForeach(_key, _Info, _ListObj) + "\r\n";
                     _Info += "</key>\r\n";
                 }
@@ -293,7 +293,7 @@ namespace Galdalin.Util
                 {
                     object _value = _Obj1[_key];
                     _Info += "<values type=\"" + _value.GetType().Name + "\">";
-                    if (_IsVariable3(_value)) _Info += _StrToXml(_value.ToString());
+                    if (_IsPlainType(_value)) _Info += _StrToXml(_value.ToString());
                     else _Info = _ObjForeach(_value, _Info, _ListObj) + "\r\n";
                     _Info += "</values>\r\n";
                 }
@@ -334,11 +334,11 @@ namespace Galdalin.Util
         /// </summary>
         /// <param name="_object"></param>
         /// <returns></returns>
-        static bool _IsVariable3(object _object)
+        static bool _IsPlainType(object _object)
         {
-            for (int i = 0; i < _Variable3.Count; i++)
+            for (int i = 0; i < _PlainTypes.Count; i++)
             {
-                if (_object.GetType() == (Type)_Variable3[i]) return true;
+                if (_object.GetType() == (Type)_PlainTypes[i]) return true;
             }
             return false;
         }
@@ -361,7 +361,7 @@ namespace Galdalin.Util
         /// 進行物件類型轉型判斷類型清單
         /// </summary>
         /// <returns></returns>
-        static ArrayList _SetVariable3()
+        static ArrayList _SetPlainTypes()
         {
             ArrayList _A = new ArrayList();
             int _B = 1;

@@ -3,7 +3,7 @@ using UnityEngine;
 public class OkPfb_Button : MonoBehaviour
 {
 	//当前绑定的游戏物体
-    GameObject gameOgj;
+    GameObject gameObj;
     
     //外部调用绑定游戏物体
     public GameObject bind_Obj = null;
@@ -13,13 +13,13 @@ public class OkPfb_Button : MonoBehaviour
     protected void Start()
     {
         //加载影子
-        gameOgj = (GameObject)GameObject.Instantiate(Resources.Load("OKPrefab/OkTool/3ds/bottom"));
-        gameOgj.transform.parent = transform;
-        gameOgj.name = "ok_bottom";
+        gameObj = (GameObject)GameObject.Instantiate(Resources.Load("OKPrefab/OkTool/3ds/bottom"));
+        gameObj.transform.parent = transform;
+        gameObj.name = "ok_bottom";
         //添加碰撞
-        MeshCollider mesh = gameOgj.GetComponent<MeshCollider>();
+        MeshCollider mesh = gameObj.GetComponent<MeshCollider>();
         if (mesh == null)
-             gameOgj.AddComponent<MeshCollider>();
+             gameObj.AddComponent<MeshCollider>();
     }
     /// <summary>
     /// 绑定游戏物体
@@ -69,34 +69,34 @@ public class OkPfb_Button : MonoBehaviour
         //确定位置
         Vector3 v = bind_Obj.transform.position;
         v.y = 0;
-        gameOgj.transform.position = v;
+        gameObj.transform.position = v;
 
         setColor(1f);
     }
 
     public void setColor(float _a)
     {
-        if (bind_Obj != null && gameOgj != null)//有绑定游戏物体
+        if (bind_Obj != null && gameObj != null)//有绑定游戏物体
         {
-            Color v4 = gameOgj.GetComponent<MeshRenderer>().material.color;
+            Color v4 = gameObj.GetComponent<MeshRenderer>().material.color;
             v4.a = _a;
-            gameOgj.GetComponent<MeshRenderer>().material.color = v4;
+            gameObj.GetComponent<MeshRenderer>().material.color = v4;
         }
     }
 
     public void setPosition(Vector3 _v3)
     {
-        if (bind_Obj != null && gameOgj != null)//有绑定游戏物体
+        if (bind_Obj != null && gameObj != null)//有绑定游戏物体
         {
             _v3.y = 0;
-            gameOgj.transform.position = _v3;
+            gameObj.transform.position = _v3;
             _v3.y = bind_Obj.transform.position.y;
             bind_Obj.transform.position = _v3;
         }
     }
 	void Update () {
 
-        if (bind_Obj != null && gameOgj != null)//有绑定游戏物体
+        if (bind_Obj != null && gameObj != null)//有绑定游戏物体
         {
         }
 	}
