@@ -31,7 +31,7 @@ public class OkScend_PlayAnimation : MonoBehaviour
         api = transform.gameObject.GetComponent<OkScend_API>();
         name = "OkScend_PlayAnimation";
         api.API_SetPlayType("OkScend_PlayAnimation");
-        plan_Camera = transform.transform.Find("plan_Camera").gameObject;
+        plan_Camera = transform.Find("plan_Camera").gameObject;
 
         bt_SizeMax = myUI_mian.transform.Find("tool/bt_sizemax").gameObject;
         bt_SizeMin = myUI_mian.transform.Find("tool/bt_sizemin").gameObject;
@@ -61,8 +61,8 @@ public class OkScend_PlayAnimation : MonoBehaviour
         if (loodFileName.Trim() != "")
         {
             api.API_LoadingStart();
-            var qdjpath = sollavo_Tool.Get_DirPath("AnimationData/");
-            var loodPath = "file:///" + qdjpath + loodFileName + ".assetbundle";
+            var dirPath = sollavo_Tool.Get_DirPath("AnimationData/");
+            var loodPath = "file:///" + dirPath + loodFileName + ".assetbundle";
             StartCoroutine(loodFBX(loodPath));
         }
         else

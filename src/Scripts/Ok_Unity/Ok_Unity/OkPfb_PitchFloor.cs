@@ -36,21 +36,21 @@ public class OkPfb_PitchFloor : MonoBehaviour {
         if (ok_TextureId == "2")
         {
             //草綠色
-            ((Transform)GetComponent<Transform>()).gameObject.GetComponent<MeshRenderer>().material.mainTexture = (Texture)Resources.Load("OKPrefab/OKPitchFloor/Image/pitch_texture_3");
+            GetComponent<MeshRenderer>().material.mainTexture = (Texture)Resources.Load("OKPrefab/OKPitchFloor/Image/pitch_texture_3");
         }
         else if (ok_TextureId == "3")
         {
-            ((Transform)GetComponent<Transform>()).gameObject.GetComponent<MeshRenderer>().material.mainTexture = (Texture)Resources.Load("OKPrefab/OKPitchFloor/Image/pitch_texture_4");
+            GetComponent<MeshRenderer>().material.mainTexture = (Texture)Resources.Load("OKPrefab/OKPitchFloor/Image/pitch_texture_4");
         }
         else if (ok_TextureId == "4")
         {
             //溝狀
-            ((Transform)GetComponent<Transform>()).gameObject.GetComponent<MeshRenderer>().material.mainTexture = (Texture)Resources.Load("OKPrefab/OKPitchFloor/Image/pitch_texture_1");
+            GetComponent<MeshRenderer>().material.mainTexture = (Texture)Resources.Load("OKPrefab/OKPitchFloor/Image/pitch_texture_1");
         }
         else if (ok_TextureId == "1")
         {
             //白色
-            ((Transform)GetComponent<Transform>()).gameObject.GetComponent<MeshRenderer>().material.mainTexture = (Texture)Resources.Load("OKPrefab/OKPitchFloor/Image/pitch_texture_2");
+            GetComponent<MeshRenderer>().material.mainTexture = (Texture)Resources.Load("OKPrefab/OKPitchFloor/Image/pitch_texture_2");
         }
 
     }

@@ -40,7 +40,7 @@ public class OkPfb_PitchMarks : MonoBehaviour {
         if (ok_GameStyle != null) Destroy(ok_GameStyle); //換掉之前的樣式
         if (style != null)
         {
-            ok_GameStyle = (GameObject)Instantiate((GameObject)style);
+            ok_GameStyle = Instantiate((GameObject)style);
 
             ok_GameStyle.transform.localScale = new Vector3(4F, 1F, 4F);
             ok_GameStyle.transform.localPosition = new Vector3(0F, 0F, 0F);

@@ -13,7 +13,7 @@ public class OkUtils_Camera
     public static void get_CameraTarget(Ok_Obj.OBase.screen screen, GameObject camera, GameObject target)
     {
         int id = (int)System.Math.Round(__get_float(screen._cameraTarget, 7f));
-        Vector3 to = new Vector3(my_targetX[id % 5], 0f, my_targetZ[id / 5]);
+        Vector3 to = new Vector3(my_targetX[id % my_targetX.Length], 0f, my_targetZ[id / my_targetX.Length]);
         target.transform.position = to;
 
         float tilt = __get_float(screen._cameraTiltAngle, 45f);

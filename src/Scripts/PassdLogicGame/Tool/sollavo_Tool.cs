@@ -17,12 +17,10 @@ public class sollavo_Tool
     {
         EventTrigger _event = game.GetComponent<EventTrigger>();
         if (_event == null) _event = game.AddComponent<EventTrigger>();
-        _event = game.GetComponent<EventTrigger>();
         if (_event.triggers == null) _event.triggers = new List<EventTrigger.Entry>();
         EventTrigger.Entry entry = new EventTrigger.Entry();
         entry.eventID = eveType;
-        UnityAction<BaseEventData> _click = new UnityEngine.Events.UnityAction<BaseEventData>(eveData);
-        entry.callback.AddListener(_click);
+        entry.callback.AddListener(eveData);
         _event.triggers.Add(entry);
     }
     #region  檔案系統

@@ -77,7 +77,7 @@ public class OkPfb_Equipment : MonoBehaviour
 
         if (pfb != null)
         {
-            ok_GameEquipment = (GameObject)GameObject.Instantiate((GameObject)pfb);
+            ok_GameEquipment = GameObject.Instantiate((GameObject)pfb);
             ok_GameEquipment.transform.SetParent(transform);
             ok_GameEquipment.name = objName;
 
